@@ -1,0 +1,104 @@
+using System;
+
+namespace MyNamespace
+{
+   /// <summary>
+   /// Complex-scalar list functions: each XZCalLst function hands a scalar here, and the result
+   /// goes to the list slot zI.
+   /// </summary>
+   public class XCCalLst
+   {
+      public static void AddN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SubN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MulN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MulN(MultiC x, MultiF y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RMulN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RMulNF(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RDivNF(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void InvN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void PowN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void PowNC(MultiC x, MultiC y, MultiC z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void PowMN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RSqN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SqRootN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RCuRtN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RSqRtRemN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void DivIntN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void DivRemN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ModN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void AbsN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SignN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MagN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MeanCN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MaxN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MinN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void CeilingN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void FloorN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RoundN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void IntN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void FracN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void AndN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void OrN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void NotN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ExpN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RExpN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ExpLN(MultiC x, bool bL1, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void LnLN(MultiC x, bool bL1, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void LogN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SinN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void CosN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void TanN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RCotN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RSecN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RCscN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ASinN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ACosN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ATanN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ATan2N(MultiC y, MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RACotN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RASecN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RACscN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SinHN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void CosHN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void TanHN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RCotHN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RSecHN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RCscHN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ASinHN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ACosHN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ATanHN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RACotHN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RASecHN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RACscHN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ToDegN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ToRadN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void QuadRoot(MultiC a, MultiC b, MultiC c, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void GCD(MultiC a, MultiC b, MultiC z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void GCDN(MultiC a, MultiC b, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void LCM(MultiC a, MultiC b, MultiC z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void LCMN(MultiC a, MultiC b, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void FibN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void GamN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void PsiN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void BetaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void BetaL(MultiC x, MultiC z) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void BetaCN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void GamPN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void GamQN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void GamLN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void GamUN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void ErfN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void ErfCN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void NormC(MultiC x, MultiC m, MultiC s, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void ZetaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void EtaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void LambdaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void PolylogN(MultiC s, MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void LiN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void EiN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void E1N(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void Lerch(MultiC x, MultiC s, MultiC a, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void BinoGN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void CalSFTn(int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+   }
+}

@@ -1,0 +1,75 @@
+using System;
+
+namespace MyNamespace
+{
+   /// <summary>
+   /// Real-number list functions (the level under XCCalLst), precision control, the constants
+   /// Pi and ln 10, and the file variables.
+   /// </summary>
+   public class XPCalLst
+   {
+      //---------------------------------------------------------------------
+      // Precision protocol: callers save MultiFD.expanded, Calc.fMC and MultiID.mMax, call
+      // Expand, and restore the three afterwards.
+      //---------------------------------------------------------------------
+      public static void Expand()
+      {
+         // guard super-digits are added once; a nested call keeps the precision it finds
+         if(MultiFD.expanded) return;
+         ExpandMore(MultiFD.fGuard);
+      }
+
+      public static void ExpandMore(int k)
+      {
+         MultiFD.expanded = true;
+         Calc.fMC += k;
+         if(MultiID.mMax < Calc.fMC) MultiID.mMax = Calc.fMC;
+      }
+
+      /// <summary>
+      /// Keeps the limits consistent after the configuration form changes one: at least one
+      /// super-digit of precision, no more than mMax (itself at most muNMax), and fewer
+      /// super-digits left out of the display than the mantissa holds.
+      /// </summary>
+      public static void CheckNMax()
+      {
+         if(MultiID.mMax > MultiID.muNMax) MultiID.mMax = MultiID.muNMax;
+         if(MultiID.mMax < 1) MultiID.mMax = 1;
+         if(Calc.fMC > MultiID.mMax) Calc.fMC = MultiID.mMax;
+         if(Calc.fMC < 1) Calc.fMC = 1;
+         if(MultiFD.fTn >= Calc.fMC) MultiFD.fTn = Calc.fMC - 1;
+         if(MultiFD.fTn < 0) MultiFD.fTn = 0;
+      }
+
+      public static void CalFileNm(string name, ref string fileName, ref int xI) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
+      public static void FormatN(System.IO.StreamWriter outF, string name, MultiF z) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
+      public static int GetPiPtr() { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static int GetLn10Ptr() { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void YankCon() { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SetToNM(MultiF x, MultiF z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void NormNM(MultiF z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RIntSIN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RRIntN(int yI, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void Mod(MultiF x, MultiF y, MultiF z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void MaxN(MultiF x, MultiF y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void AddN(MultiF x, MultiF y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void SinN(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void CosN(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void ASinN(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void LnN(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void PowNF(MultiF b, MultiF p, MultiF z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void BinoN(MultiF x, MultiF y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void FacN(MultiF x, int zI, bool MFlag, int fMBI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void FacSN(MultiF x, int zI, bool MFlag, int fMBI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void Fac2N(MultiF x, MultiF y, int zI, bool MFlag) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void AFibN(MultiF x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RIsFibN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void RIsFib2N(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void GCD(MultiF a, MultiF b, MultiF z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
+      public static void GamN1(MultiF x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void Lerch(MultiF x, MultiF s, MultiF a, bool T, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void Lerch1(MultiF x, MultiF s, MultiF a, bool T, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void Lerch2(MultiF x, MultiF s, MultiF a, bool T, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void RiN(MultiF x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+   }
+}
