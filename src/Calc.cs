@@ -72,6 +72,7 @@ namespace MyNamespace
       public static void RRanMN(int zI) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
       public static void WriteNV(RichTextBox outB, StreamWriter outF, MultiZ z, ref int tot, int width) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
       public static void CalWriteConfig() { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
+      public static void DoCommand(string text) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
       public static void CalReadConfig() { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
    }
 }

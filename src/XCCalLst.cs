@@ -6,7 +6,7 @@ namespace MyNamespace
    /// Complex-scalar list functions: each XZCalLst function hands a scalar here, and the result
    /// goes to the list slot zI.
    /// </summary>
-   public class XCCalLst
+   public partial class XCCalLst
    {
       public static void AddN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static void SubN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
@@ -78,27 +78,5 @@ namespace MyNamespace
       public static void LCM(MultiC a, MultiC b, MultiC z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static void LCMN(MultiC a, MultiC b, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static void FibN(MultiC x, int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
-      public static void GamN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void PsiN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void BetaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void BetaL(MultiC x, MultiC z) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void BetaCN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void GamPN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void GamQN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void GamLN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void GamUN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void ErfN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void ErfCN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void NormC(MultiC x, MultiC m, MultiC s, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void ZetaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void EtaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void LambdaN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void PolylogN(MultiC s, MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void LiN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void EiN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void E1N(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void Lerch(MultiC x, MultiC s, MultiC a, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void BinoGN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void CalSFTn(int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
    }
 }

@@ -6,7 +6,7 @@ namespace MyNamespace
    /// Real-number list functions (the level under XCCalLst), precision control, the constants
    /// Pi and ln 10, and the file variables.
    /// </summary>
-   public class XPCalLst
+   public partial class XPCalLst
    {
       //---------------------------------------------------------------------
       // Precision protocol: callers save MultiFD.expanded, Calc.fMC and MultiID.mMax, call
@@ -41,8 +41,6 @@ namespace MyNamespace
          if(MultiFD.fTn < 0) MultiFD.fTn = 0;
       }
 
-      public static void CalFileNm(string name, ref string fileName, ref int xI) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
-      public static void FormatN(System.IO.StreamWriter outF, string name, MultiF z) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
       public static int GetPiPtr() { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static int GetLn10Ptr() { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static void YankCon() { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
@@ -66,10 +64,11 @@ namespace MyNamespace
       public static void RIsFibN(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static void RIsFib2N(int zI) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
       public static void GCD(MultiF a, MultiF b, MultiF z) { throw new NotImplementedException("Real and complex functions: arithmetic, powers, exponentials, logarithms, trigonometry"); }
-      public static void GamN1(MultiF x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void Lerch(MultiF x, MultiF s, MultiF a, bool T, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void Lerch1(MultiF x, MultiF s, MultiF a, bool T, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void Lerch2(MultiF x, MultiF s, MultiF a, bool T, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
-      public static void RiN(MultiF x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+
+      //---------------------------------------------------------------------
+      // The file variables and number files
+      //---------------------------------------------------------------------
+      public static void CalFileNm(string name, ref string fileName, ref int xI) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
+      public static void FormatN(System.IO.StreamWriter outF, string name, MultiF z) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
    }
 }
