@@ -29,5 +29,8 @@ namespace MyNamespace
       public static void Lerch(MultiC x, MultiC s, MultiC a, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
       public static void BinoGN(MultiC x, MultiC y, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
       public static void CalSFTn(int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      // the start-up text's Bernoulli and Euler numbers, Bern(n) and EulerN(n) in the language
+      public static void BernN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
+      public static void EulerNN(MultiC x, int zI) { throw new NotImplementedException("Special functions: gamma, zeta, error functions, integrals, Lerch"); }
    }
 }
