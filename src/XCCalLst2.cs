@@ -757,14 +757,6 @@ namespace MyNamespace
             if(n == 1) return Err("Zeta has a pole at 1");
             if(n == 0) return Half() * -1;
             if(n < 0) return -n % 2 == 0 ? Cx(0) : Cx(Bn(1 - n)) / (n - 1);
-            if(n % 2 == 0)
-            {
-               // zeta(2k) = (-1)^(k+1) B_2k (2 pi)^2k / (2 (2k)!)
-               MultiC f = Cx(B2k(n / 2)) / 2;
-               MultiF tp = Pi() * 2;
-               for(int j = 1; j <= n; j++) f = f * tp / j;
-               return n % 4 == 0 ? -f : f;
-            }
             if(n > 10)
             {
                // 1 + 2^-n + 3^-n + ... when few terms do
@@ -776,13 +768,36 @@ namespace MyNamespace
                   return z;
                }
             }
+            if(n % 2 == 0)
+            {
+               // zeta(2k) = (-1)^(k+1) B_2k (2 pi)^2k / (2 (2k)!)
+               MultiC f = Cx(B2k(n / 2)) / 2;
+               MultiF tp = Pi() * 2;
+               for(int j = 1; j <= n; j++) f = f * tp / j;
+               return n % 4 == 0 ? -f : f;
+            }
+            // odd values are kept while the precision stays, for Ri and Polylog
+            if(zOddP != Calc.fMC) { zOdd.Clear(); zOddP = Calc.fMC; }
+            MultiC zv;
+            if(!zOdd.TryGetValue(n, out zv))
+            {
+               zv = ZetaRight(s);
+               if(!MultiID.muErr) zOdd[n] = zv;
+            }
+            return Cx(zv);
          }
          if(Dbl(s) < 0.5)
          {
             // zeta(s) = 2^s pi^(s-1) sin(pi s/2) gamma(1-s) zeta(1-s)
             return Exp(s * Ln2() + (s - 1) * Ln(Cx(Pi()))) * SinPi(s / 2) * Gam(1 - s) * Zeta(1 - s);
          }
-         // zeta = eta / (1 - 2^(1-s)); near s = 1 the divisor loses digits, eta gets them back
+         return ZetaRight(s);
+      }
+      static Dictionary<int, MultiC> zOdd = new Dictionary<int, MultiC>();
+      static int zOddP;
+      // zeta = eta / (1 - 2^(1-s)) on Re s >= 1/2; near s = 1 the divisor loses digits, eta gets them back
+      static MultiC ZetaRight(MultiC s)
+      {
          int p = Calc.fMC;
          MultiC dv = 1 - Exp((1 - s) * Ln2());
          double lost = -MagC(dv);

@@ -3883,7 +3883,7 @@ public static void ConjN(MultiZ x, int zI) {
   }
 
   public static void RiN(MultiZ x, int zI) {
-    // Riemann-Siegel Z Function
+    // Riemann R Function
     if(x.Rs==0) {
       XPCalLst.RiN(x, zI);
       return;
@@ -4041,7 +4041,7 @@ public static void ConjN(MultiZ x, int zI) {
   }
 
   public static void ZetaHN(MultiZ s, MultiZ a, int zI) {
-    // Riemann zeta function
+    // Hurwitz zeta function
     if((s.Rs==0 && a.Rs==0) || s.Rs!=a.Rs || s.Cs!=a.Cs) {
       Lerch(MultiZD.mOne, s, a, false, zI);
       return;
