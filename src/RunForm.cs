@@ -51,6 +51,8 @@ namespace MyNamespace
          this.richTextOut.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
          this.richTextOut.Font = new System.Drawing.Font("Courier New", 9.75F);
          this.richTextOut.ReadOnly = true;
+         // read-only would grey it; it is the page the results are read from
+         this.richTextOut.BackColor = System.Drawing.SystemColors.Window;
          this.richTextOut.TabStop = false;
 
          // input: multi-line, so a pasted block keeps its lines and runs as one input; Enter runs
