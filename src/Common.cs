@@ -37,7 +37,7 @@ namespace MyNamespace
       public static void InitNAdd(int nMaxI, string name, out int zI)
       {
          if(nList.Length == 0) InitList();
-         for(zI = 1; zI < nTop; zI++) if(nList[zI] == null) break;
+         for(zI = 1; zI < nTop; zI++) if(nList[zI] is null) break;
          if(zI == nTop)
          {
             if(nTop == nList.Length) Array.Resize(ref nList, 2 * nList.Length);
@@ -52,13 +52,13 @@ namespace MyNamespace
       {
          if(zI <= 0 || zI >= nTop) return;
          nList[zI] = null;
-         while(nTop > 1 && nList[nTop - 1] == null) nTop--;
+         while(nTop > 1 && nList[nTop - 1] is null) nTop--;
       }
 
       public static void LFind(string name, out int zI)
       {
          for(zI = nTop - 1; zI > 0; zI--)
-            if(nList[zI] != null && string.Equals(nList[zI].Nm, name, StringComparison.OrdinalIgnoreCase)) return;
+            if(!(nList[zI] is null) && string.Equals(nList[zI].Nm, name, StringComparison.OrdinalIgnoreCase)) return;
          zI = 0;
       }
 
@@ -80,10 +80,46 @@ namespace MyNamespace
          return true;
       }
 
-      public static void DoubleSpace() { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
-      public static void FixFName(ref string name, string ext) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
-      public static void ReportError(string where, string msg) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
-      public static void SetPriority(int p) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
-      public static void ToggleLogg() { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
+      // a blank line in the output
+      public static void DoubleSpace() { MultiID.WriteLn(MultiID.outS, null); }
+
+      // a file name without an extension gets ext
+      public static void FixFName(ref string name, string ext)
+      {
+         name = name.Trim();
+         int dot = name.LastIndexOf('.'), sep = Math.Max(name.LastIndexOf('/'), name.LastIndexOf('\\'));
+         if(name != "" && dot <= sep) name = name + "." + ext;
+      }
+
+      public static void ReportError(string where, string msg) { MultiID.MuWriteErr(where + " " + msg); }
+
+      // priority -2 (idle) to 2 (high); a class the system refuses is reported
+      public static void SetPriority(int p)
+      {
+         pri = Math.Max(-2, Math.Min(2, p));
+         System.Diagnostics.ProcessPriorityClass[] c = { System.Diagnostics.ProcessPriorityClass.Idle,
+            System.Diagnostics.ProcessPriorityClass.BelowNormal, System.Diagnostics.ProcessPriorityClass.Normal,
+            System.Diagnostics.ProcessPriorityClass.AboveNormal, System.Diagnostics.ProcessPriorityClass.High };
+         try { System.Diagnostics.Process.GetCurrentProcess().PriorityClass = c[pri + 2]; }
+         catch(Exception e) { ReportError("SetPriority:", e.Message); }
+      }
+
+      // logging to logFile in the current folder on or off; MultiID copies all output to logW
+      public static void ToggleLogg()
+      {
+         if(MultiID.logg)
+         {
+            MultiID.logg = false;
+            if(MultiID.logW != null) MultiID.logW.Close();
+            MultiID.logW = null;
+            return;
+         }
+         try
+         {
+            MultiID.logW = new StreamWriter(Path.Combine(Environment.CurrentDirectory, logFile), true);
+            MultiID.logg = true;
+         }
+         catch(Exception e) { ReportError("ToggleLogg:", e.Message); }
+      }
    }
 }

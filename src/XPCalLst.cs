@@ -68,7 +68,31 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       // The file variables and number files
       //---------------------------------------------------------------------
-      public static void CalFileNm(string name, ref string fileName, ref int xI) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
-      public static void FormatN(System.IO.StreamWriter outF, string name, MultiF z) { throw new NotImplementedException("The calculator: variable list, command language, run window, files and settings"); }
+      // The slot of a file variable is named for the variable, '=' and the file name; xI holds
+      // its index (0 = not set). fileName may come with quotes (the configuration form passes a
+      // leading one); it is given back without them. An empty name unsets the variable.
+      public static void CalFileNm(string name, ref string fileName, ref int xI)
+      {
+         fileName = fileName.Trim().Trim('"').Trim();
+         if(fileName == "")
+         {
+            if(xI != 0) Common.LDelete(xI);
+            xI = 0;
+            return;
+         }
+         if(xI == 0) Common.InitNAdd(1, name + "=" + fileName, out xI);
+         else Common.nList[xI].Nm = name + "=" + fileName;
+      }
+
+      // a real value as "name = value;" with every digit in base 10, so that running the file
+      // reads it back
+      public static void FormatN(System.IO.StreamWriter outF, string name, MultiF z)
+      {
+         int baseO = MultiID.baseO, fTn = MultiFD.fTn;
+         bool writeBool = MultiID.writeBool, writeExtra = MultiFD.writeExtra;
+         MultiID.baseO = 10; MultiFD.fTn = 0; MultiID.writeBool = false; MultiFD.writeExtra = false;
+         try { MultiID.WriteLn(null, outF, name + " = " + MultiFD.FormatF(z, false) + ";"); }
+         finally { MultiID.baseO = baseO; MultiFD.fTn = fTn; MultiID.writeBool = writeBool; MultiFD.writeExtra = writeExtra; }
+      }
    }
 }

@@ -654,7 +654,7 @@ public partial class XZCalLst {
       }
       XPCalLst.FormatN(outF, xName, z);
       if(!MultiFD.ZTestF(z.I)) {
-        MultiID.WriteLn(null,outF, "End of real part");
+        MultiID.WriteLn(null,outF, "Rem End of real part");
         XPCalLst.FormatN(outF, name + " .i", z.I);
       }
     }
@@ -800,7 +800,7 @@ public partial class XZCalLst {
     int xTemp;
     if(x.Rs==0 && y.Rs==0) {
       Common.InitNAdd(1, "CompN-tI", out xTemp);
-      CompCCN(x, Common.nList[zI], op, op2, xTemp);
+      CompCCN(x, y, op, op2, xTemp);
       Calc.SetToNM(
           (MultiZ)Common.nList[xTemp],
           (MultiZ)Common.nList[zI]);
