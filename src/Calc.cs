@@ -256,7 +256,7 @@ namespace MyNamespace
          int start = MultiID.outS == null ? 0 : MultiID.outS.Text.Length;
          System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
          RunCode(text, false);
-         if(MultiID.timeIt) MultiID.WriteLn("Time: " + sw.Elapsed.TotalSeconds.ToString("0.000") + " s");
+         if(MultiID.timeIt) MultiID.WriteLn("Time: " + sw.Elapsed.TotalSeconds.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture) + " s");
          Common.running = runSav;
          if(xZLOut == 0) return;
          // the command and what it wrote go to the XZLOut file as well
@@ -535,7 +535,11 @@ namespace MyNamespace
             int k = Is(name, "XZCIn") ? 0 : Is(name, "XZNIn") ? 2 : -1;
             if(k < 0) Fail("Run takes XZCIn or XZNIn");
             if(FileIndex(k) == 0) Fail(fileVars[k] + " is not set");
-            RunFile(FileOf(k));
+            // number files are written in base 10 (FormatN), so they are read in base 10
+            int baseI = MultiID.baseI;
+            if(k == 2) MultiID.baseI = 10;
+            try { RunFile(FileOf(k)); }
+            finally { MultiID.baseI = baseI; }
          }
 
          // comparisons bind loosest, then + -, then * /, unary minus, ^ (to the right)

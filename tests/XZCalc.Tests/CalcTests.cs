@@ -129,7 +129,9 @@ namespace MyNamespace
          Run("Format(m); Format(h); Format(s); Format(r)");
          MultiID.baseO = 10;
          Run("m = {0}; h = {0}; s = {0}; r = {0}");
+         MultiID.baseI = 16;
          Run("Run(XZNIn)");
+         MultiID.baseI = 10;
          Assert.False(MultiID.muErr, MultiID.outS.Text);
          Assert.Equal(m, Run("m"));
          Assert.Equal(h, Run("h"));
