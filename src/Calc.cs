@@ -303,9 +303,9 @@ namespace MyNamespace
          if(MultiID.debug) MultiID.WriteLn("Debug: " + s + "  (list slots in use: " + Common.nTop + ")");
          if(s.StartsWith("@"))
          {
-            string w = s.Substring(1).Trim();
-            if(IsWord(w, "Echo") && IsWord(w.Substring(4).Trim(), "Off") && w.Substring(4).Trim().Length == 3) echo = false;
-            else if(IsWord(w, "Echo") && IsWord(w.Substring(4).Trim(), "On") && w.Substring(4).Trim().Length == 2) echo = true;
+            string w = s.Substring(1).Trim(), arg = IsWord(w, "Echo") ? w.Substring(4).Trim() : "";
+            if(string.Equals(arg, "Off", StringComparison.OrdinalIgnoreCase)) echo = false;
+            else if(string.Equals(arg, "On", StringComparison.OrdinalIgnoreCase)) echo = true;
             else MultiID.MuWriteErr("Unknown command " + s);
             return null;
          }
