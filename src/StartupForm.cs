@@ -281,8 +281,9 @@ namespace MyNamespace
             if (i == 0)
             {
                // && binds tighter than ||. So the first argument is quoted when it starts like
-               // "C:\..." or contains a space, and later arguments only when they contain a space.
-               if (word.Length > 2 && word.Substring(1,2) == ":\\" || word.IndexOf(' ') >= 0)
+               // "C:\...", names a file or contains a space, and later arguments only when they
+               // contain a space.
+               if (word.Length > 2 && word.Substring(1,2) == ":\\" || System.IO.File.Exists(word) || word.IndexOf(' ') >= 0)
                {
                   word = "\"" + word + "\""; //add extra " to pathname
                }
