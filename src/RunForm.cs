@@ -155,6 +155,8 @@ namespace MyNamespace
             if(history.Count > maxCom) history.RemoveAt(0);
             histPos = history.Count;
             textBoxIn.Text = "";
+            // the language writes only results; the typed input goes above them
+            MultiID.WriteLn(text.TrimEnd());
             RunText(text);
          }
          else if(e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
