@@ -156,7 +156,7 @@ namespace MyNamespace
             histPos = history.Count;
             textBoxIn.Text = "";
             // the language writes only results; the typed input goes above them
-            MultiID.WriteLn("> " + text.TrimEnd());
+            MultiID.WriteLn("> " + text.TrimEnd().Replace("\n", "\n> "));
             RunText(text);
          }
          else if(e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
