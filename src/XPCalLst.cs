@@ -55,7 +55,7 @@ namespace MyNamespace
       {
          MultiFD.expanded = ex; Calc.fMC = mc; MultiID.mMax = mm;
       }
-      static void More(int k)
+      public static void More(int k)
       {
          Calc.fMC += k;
          if(MultiID.mMax < Calc.fMC) MultiID.mMax = Calc.fMC;
@@ -66,8 +66,8 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       public static MultiF Int(long i) { MultiF f = new MultiF(3); MultiFD.SetToExF(i, f); return f; }
       public static MultiF Copy(MultiF x) { MultiF f = new MultiF(x.N); MultiFD.SetToF(x, f); return f; }
-      static MultiF Half() { MultiF h = new MultiF(1); h.V[0] = MultiID.baseM / 2; h.N = 1; h.C = -1; return h; }
-      static bool Zero(MultiF x) { return MultiFD.ZTestF(x); }
+      public static MultiF Half() { MultiF h = new MultiF(1); h.V[0] = MultiID.baseM / 2; h.N = 1; h.C = -1; return h; }
+      public static bool Zero(MultiF x) { return MultiFD.ZTestF(x); }
       // the super-digit just above the top one: |x| < B^Mag(x) <= B |x| (x not zero)
       public static long Mag(MultiF x) { return x.C + x.N; }
       // |term| is below the last super-digit of sum's precision
@@ -75,7 +75,7 @@ namespace MyNamespace
       {
          return Zero(term) || (!Zero(sum) && Mag(term) < Mag(sum) - Calc.fMC - 1);
       }
-      static MultiF Abs(MultiF x) { MultiF t = Copy(x); t.S = false; return t; }
+      public static MultiF Abs(MultiF x) { MultiF t = Copy(x); t.S = false; return t; }
       // 2^-m for m a multiple of 8: 5^m 10^-m, exact
       static MultiF Pow2Neg(int m)
       {
