@@ -306,13 +306,18 @@ namespace MyNamespace
          double dd = MultiFD.ToDouble(d);
          MultiF y = new MultiF(Calc.fMC);
          y &= Math.Abs(dd) < 1e-3 ? dd - dd * dd / 2 + dd * dd * dd / 3 : Math.Log(MultiFD.ToDouble(m));
+         // each step triples the right super-digits, so it works at three times those it has
+         int p = Calc.fMC, good = 1, extra = p - mc;
          for(int it = 0; it < 100; it++)
          {
+            Calc.fMC = Math.Min(p, 3 * good + extra + 2);
             MultiF ey = ExpF(y);
             MultiF dl = (m - ey) * 2 / (m + ey);
             y = y + dl;
-            if(Zero(dl) || Mag(dl) < Mag(y) - Calc.fMC / 3 - 1) break;
+            good = Math.Min(3 * good, 1 << 28);
+            if(Calc.fMC == p && (Zero(dl) || Mag(dl) < Mag(y) - p / 3 - 1)) break;
          }
+         Calc.fMC = p;
          if(e != 0) y = y + Ln10F() * MultiID.muDMax * Int(e);
          Calc.fMC = mc; MultiID.mMax = mm;
          MultiFD.NormF(y);
@@ -380,14 +385,19 @@ namespace MyNamespace
          MultiF t = inv ? Int(1) / x : Copy(x);
          MultiF y = new MultiF(Calc.fMC);
          y &= Math.Atan(MultiFD.ToDouble(t));
+         // each step makes the right super-digits five times as many; it works at four times
+         int p = Calc.fMC, good = 1;
          for(int it = 0; it < 100; it++)
          {
+            Calc.fMC = Math.Min(p, 4 * good + 2);
             MultiF s, c;
             SinCosF(y, false, out s, out c);
             MultiF u = (t * c - s) / (c + t * s);
             y = y + u - u * u * u / 3;
-            if(Zero(u) || Mag(u) < Mag(y) - Calc.fMC / 5 - 1) break;
+            good = Math.Min(4 * good, 1 << 28);
+            if(Calc.fMC == p && (Zero(u) || Mag(u) < Mag(y) - p / 5 - 1)) break;
          }
+         Calc.fMC = p;
          if(inv)
          {
             MultiF h = PiF() * Half();
