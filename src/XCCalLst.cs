@@ -292,7 +292,26 @@ namespace MyNamespace
       public static void RMulNF(MultiF x, int zI) { Run(zI, () => (MultiC)Common.nList[zI] * x); }
       public static void RDivNF(MultiF x, int zI) { Run(zI, () => (MultiC)Common.nList[zI] / x); }
       public static void InvN(MultiC x, int zI) { Run(zI, () => Inv(x)); }
-      public static void PowN(MultiC x, MultiC y, int zI) { Run(zI, () => PowC(x, y)); }
+      public static void PowN(MultiC x, MultiC y, int zI)
+      {
+         // x^y = exp(y ln x): the angle is Im(y ln x); taken first, as x or y may be slot zI
+         double a = Math.Atan2(MultiFD.ToDouble(x.I), MultiFD.ToDouble(x));
+         double l = Math.Log(Math.Sqrt(MultiFD.ToDouble(Abs2(x))));
+         double lgB = Math.Log10(Math.Abs(MultiFD.ToDouble(y) * a + MultiFD.ToDouble(y.I) * l));
+         Run(zI, () => PowC(x, y));
+         ClearNoise(zI, lgB);
+      }
+      // A part of slot zI below the rounding that the angle b leaves in cos b and sin b,
+      // |b| |z| B^(1 - fMC) (lgB = log10 |b|), is cleared: Exp(i Pi) is -1, Exp(1e-50 i) is not 1
+      static void ClearNoise(int zI, double lgB)
+      {
+         MultiN z = Common.nList[zI];
+         if(z.Rs != 0 || Zero(z) || Zero(z.I) || double.IsNaN(lgB) || double.IsInfinity(lgB)) return;
+         double lr = Lg(z), li = Lg(z.I), lim = lgB + Math.Max(lr, li) - MultiID.muDMax * (Calc.fMC - 1);
+         if(lr < lim) MultiFD.ClearF(z);
+         else if(li < lim) MultiFD.ClearF(z.I);
+      }
+      static double Lg(MultiF x) { return MultiID.muDMax * (x.C + x.N - 1) + Math.Log10(x.V[x.N - 1]); }
       public static void PowNC(MultiC x, MultiC y, MultiC z)
       {
          bool ex; int mc, mm;
@@ -443,7 +462,12 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       public static void ExpN(MultiC x, int zI) { ExpLN(x, false, zI); }
       public static void RExpN(int zI) { ExpLN(Common.nList[zI], false, zI); }
-      public static void ExpLN(MultiC x, bool bL1, int zI) { Run(zI, () => bL1 ? ExpM1C(x) : ExpC(x)); }
+      public static void ExpLN(MultiC x, bool bL1, int zI)
+      {
+         double lgB = Zero(x.I) ? double.NaN : Lg(x.I);
+         Run(zI, () => bL1 ? ExpM1C(x) : ExpC(x));
+         ClearNoise(zI, lgB);
+      }
       public static void LnLN(MultiC x, bool bL1, int zI) { Run(zI, () => bL1 ? Ln1PC(x) : LnC(x)); }
       public static void LogN(MultiC x, int zI)
       {

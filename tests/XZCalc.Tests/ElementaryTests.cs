@@ -46,9 +46,9 @@ namespace MyNamespace
       {
          Assert.Equal("2.7182818284590452353602874713527", Run("Exp(1)"));
          Assert.Equal("3.1415926535897932384626433832795i", Run("Ln(-1)"));
-         // exp(i Pi) is -1 to within the rounding of Pi
-         Assert.Equal("-1", Run("Real(Exp(i*Pi))"));
-         Assert.StartsWith("-1 + 2.88", Run("Exp(i*Pi)"));
+         // the imaginary part left by the rounding of Pi is cleared
+         Assert.Equal("-1", Run("Exp(i*Pi)"));
+         Assert.Equal("1i", Run("(-1)^0.5"));
          Assert.Equal("3", Run("Log(1000)"));
          // ExpL and LnL give exp(x) - 1 and ln(1 + x) with the digits a small x would lose
          Assert.Equal("1.000000000000000000005e-20", Run("ExpL(1e-20)"));
