@@ -477,8 +477,34 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       // Trigonometry: angles in degrees while Calc.degMode is set
       //---------------------------------------------------------------------
+      // tan(a + bi) = (sin 2a + i sinh 2b) / (cos 2a + cosh 2b) for |b| >= 1: the small part
+      // keeps its digits where sin / cos would take it from two large numbers (near a pole, with b
+      // small, sin / cos is the better)
+      static MultiC TanC(MultiC z, bool deg)
+      {
+         MultiF s2, c2, sh2, ch2, b2 = z.I * 2;
+         XPCalLst.SinCosF(Re(z) * 2, deg, out s2, out c2);
+         SinhCoshF(deg ? b2 * XPCalLst.PiF() / 180 : b2, out sh2, out ch2);
+         MultiF d = c2 + ch2;
+         if(Zero(d)) { MultiID.MuWriteErr("Division by zero"); return null; }
+         return C(s2 / d, sh2 / d);
+      }
+      // tanh(a + bi) = (sinh 2a + i sin 2b) / (cosh 2a + cos 2b) for |a| >= 1
+      static MultiC TanhC(MultiC z)
+      {
+         MultiF s2, c2, sh2, ch2;
+         XPCalLst.SinCosF(z.I * 2, false, out s2, out c2);
+         SinhCoshF(Re(z) * 2, out sh2, out ch2);
+         MultiF d = c2 + ch2;
+         if(Zero(d)) { MultiID.MuWriteErr("Division by zero"); return null; }
+         return C(sh2 / d, s2 / d);
+      }
+
       static MultiC Trig(MultiC x, int k)
       {
+         bool big = !Real(x) && XPCalLst.Mag(x.I) > 0;
+         if(k == 2 && big) return TanC(x, Calc.degMode);
+         if(k == 3 && big) { MultiC t = TanC(x, Calc.degMode); return t is null ? null : Inv(t); }
          MultiC s, c;
          SinCosC(x, Calc.degMode, out s, out c);
          switch(k)
@@ -536,6 +562,9 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       static MultiC Hyp(MultiC x, int k)
       {
+         bool big = !Real(x) && !Zero(x) && XPCalLst.Mag(x) > 0;
+         if(k == 2 && big) return TanhC(x);
+         if(k == 3 && big) { MultiC t = TanhC(x); return t is null ? null : Inv(t); }
          MultiC s, c;
          SinhCoshC(x, out s, out c);
          switch(k)
