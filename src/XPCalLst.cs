@@ -167,6 +167,8 @@ namespace MyNamespace
          Calc.fMC = mc; MultiID.mMax = mm;
          if(i == 0) Common.InitNAdd(1, name, out i);
          Calc.SetToN(v, i);
+         // a run stopped halfway keeps one super-digit, so the next call computes it again
+         if(MultiID.muAbort) { Calc.fMC = 1; Calc.NormN(i); Calc.fMC = mc; }
          return i;
       }
 
@@ -539,11 +541,7 @@ namespace MyNamespace
          rng.NextBytes(rb);
          rb[rb.Length - 1] = 0;
          BigInteger r = new BigInteger(rb) % span;
-         int mc = Calc.fMC;
-         Calc.fMC = Math.Max(mc, (int)(BigInteger.Abs(lo + span).ToString().Length / 8 + 2));
          Calc.SetToN(FromBig(lo + r), zI);
-         Calc.fMC = mc;
-         Calc.NormN(zI);
       }
 
       public static void Mod(MultiF x, MultiF y, MultiF z)
@@ -640,8 +638,9 @@ namespace MyNamespace
       }
 
       //---------------------------------------------------------------------
-      // Factorials: Fac multiplies exactly, FacS in floating point at the working precision.
-      // With MFlag the product is taken modulo the list value FMB (slot fMBI).
+      // Factorials: Fac multiplies exactly (up to 20000!, whose exact product takes a second;
+      // beyond, as FacS), FacS in floating point at the working precision. With MFlag the
+      // product is taken modulo the list value FMB (slot fMBI).
       //---------------------------------------------------------------------
       static BigInteger Prod(BigInteger a, BigInteger b, BigInteger step)
       { // a (a - step) (a - 2 step) ... down to b (b > 0), by halves so the factors stay even
@@ -680,6 +679,7 @@ namespace MyNamespace
          BigInteger n, m = BigInteger.One;
          if(!NonNegInt(x, "Fac", out n)) return;
          if(MFlag && !Modulus(fMBI, out m)) return;
+         if(!MFlag && n > 20000) { FacSN(x, zI, false, fMBI); return; }
          bool ex; int mc, mm;
          Enter(out ex, out mc, out mm);
          MultiF r = FromBig(MFlag ? ProdMod(n, 1, m) : Prod(n, 1, 1));
