@@ -236,7 +236,7 @@ namespace MyNamespace
          MultiC r;
          if(Real(y) && XPCalLst.IsIntF(y) && XPCalLst.Mag(y) <= 2)
          {
-            long n = (long)MultiFD.ToDouble(y), k = Math.Abs(n);
+            long n = (long)XPCalLst.ToBigInt(y), k = Math.Abs(n);
             XPCalLst.More(1 + (int)(Math.Log10(k) / 8));
             MultiC b = C(Re(x), x.I);
             r = C(1);

@@ -469,7 +469,7 @@ namespace MyNamespace
          MultiF r;
          if(IsIntF(p) && Mag(p) <= 2)
          {
-            long n = (long)MultiFD.ToDouble(p), k = Math.Abs(n);
+            long n = (long)ToBigInt(p), k = Math.Abs(n);
             More(1 + (int)(Math.Log10(k) / 8));
             MultiF b = Copy(x);
             r = Int(1);
@@ -532,7 +532,7 @@ namespace MyNamespace
       static Random rng = new Random();
       public static void RRIntN(int yI, int zI)
       {
-         MultiF a = FloorF(CeilF(Common.nList[yI])), b = FloorF(Common.nList[zI]);
+         MultiF a = CeilF(Common.nList[yI]), b = FloorF(Common.nList[zI]);
          if(a > b) { a = CeilF(Common.nList[zI]); b = FloorF(Common.nList[yI]); }
          if(a > b) { MultiID.MuWriteErr("RInt: no integer lies in the range"); return; }
          BigInteger lo = ToBigInt(a), span = ToBigInt(b) - lo + 1;
@@ -628,10 +628,11 @@ namespace MyNamespace
             }
             else
             {
+               int p = Calc.fMC;
                More(1 + (int)(BigInteger.Log10(k + 1) / 8));
                r = Int(1);
                for(BigInteger i = 1; i <= k; i++) r = r * (x - FromBig(k - i)) / FromBig(i);
-               Calc.fMC = mc + MultiFD.fGuard;
+               Calc.fMC = p;
             }
          }
          Put(r, zI, ex, mc, mm);
