@@ -64,7 +64,6 @@ namespace MyNamespace
          this.textBoxIn.Multiline = true;
          this.textBoxIn.ScrollBars = ScrollBars.Vertical;
          this.textBoxIn.TabIndex = 0;
-         this.textBoxIn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxIn_KeyDown);
 
          this.buttonConfig.Name = "buttonConfig";
          this.buttonConfig.Text = "Config";
@@ -121,8 +120,6 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       void RunText(string text)
       {
-         // a stale Stop must not abort the next run
-         MultiID.muAbort = false;
          Common.running = true;
          try
          {
@@ -140,12 +137,27 @@ namespace MyNamespace
       }
 
       //---------------------------------------------------------------------
+      // The input box's keys are taken before the box sees them: Mono's multi-line box would
+      // still add Enter's new line and move the caret on Up and Down
+      //---------------------------------------------------------------------
+      protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+      {
+         if(textBoxIn.Focused)
+         {
+            KeyEventArgs e = new KeyEventArgs(keyData);
+            textBoxIn_KeyDown(textBoxIn, e);
+            if(e.Handled) return true;
+         }
+         return base.ProcessCmdKey(ref msg, keyData);
+      }
+
+      //---------------------------------------------------------------------
       // Keys in the input box: Enter runs, Up and Down recall the history, F1 is hot help.
       // Public so that tests send keys the way a key press does.
       //---------------------------------------------------------------------
       public void textBoxIn_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
       {
-         if(e.KeyCode == Keys.Enter)
+         if(e.KeyData == Keys.Enter)
          {
             e.Handled = e.SuppressKeyPress = true;
             // MuInterrupt pumps events during a run, so Enter could arrive again mid-run
@@ -159,16 +171,16 @@ namespace MyNamespace
             MultiID.WriteLn("> " + text.TrimEnd().Replace("\n", "\n> "));
             RunText(text);
          }
-         else if(e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
+         else if(e.KeyData == Keys.Up || e.KeyData == Keys.Down)
          {
             e.Handled = e.SuppressKeyPress = true;
-            if(e.KeyCode == Keys.Up && histPos > 0) histPos--;
-            if(e.KeyCode == Keys.Down && histPos < history.Count) histPos++;
+            if(e.KeyData == Keys.Up && histPos > 0) histPos--;
+            if(e.KeyData == Keys.Down && histPos < history.Count) histPos++;
             // past the newest entry the box is empty again, ready for a new command
             textBoxIn.Text = histPos < history.Count ? history[histPos] : "";
             textBoxIn.SelectionStart = textBoxIn.TextLength;
          }
-         else if(e.KeyCode == Keys.F1)
+         else if(e.KeyData == Keys.F1)
          {
             e.Handled = true;
             HotHelp();
