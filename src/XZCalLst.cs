@@ -654,7 +654,7 @@ public partial class XZCalLst {
       }
       XPCalLst.FormatN(outF, xName, z);
       if(!MultiFD.ZTestF(z.I)) {
-        MultiID.WriteLn(null,outF, "End of real part");
+        MultiID.WriteLn(null,outF, "Rem End of real part");
         XPCalLst.FormatN(outF, name + " .i", z.I);
       }
     }
@@ -800,7 +800,7 @@ public partial class XZCalLst {
     int xTemp;
     if(x.Rs==0 && y.Rs==0) {
       Common.InitNAdd(1, "CompN-tI", out xTemp);
-      CompCCN(x, Common.nList[zI], op, op2, xTemp);
+      CompCCN(x, y, op, op2, xTemp);
       Calc.SetToNM(
           (MultiZ)Common.nList[xTemp],
           (MultiZ)Common.nList[zI]);
@@ -5062,8 +5062,8 @@ public static void RToDegN(int zI) {
       MatrixN(a.Rs, a.Cs, zI);
     }
     int zX1I;
-    // XCCalLst.QuadRoot leaves each element's roots in the named X1 and X2. They are gathered into
-    // the two temp matrices, which replace X1 and X2 after the loop.
+    // XCCalLst.QuadRoot leaves each element's roots in the named X1 and X2 (and X1 in its slot).
+    // They are gathered into the two temp matrices, which replace X1 and X2 after the loop.
     Common.LFindAdd("X1", out zX1I);
     int zX2I;
     Common.LFindAdd("X2", out zX2I);
@@ -5076,6 +5076,7 @@ public static void RToDegN(int zI) {
           Common.LDelete(indexZTempN);
           return;
         }
+        Calc.SetToNM(Common.nList[indexZTempN], Common.nList[zI].E[i,j]);
         Calc.SetToNM(Common.nList[zX1I],
           Common.nList[indexX1N].E[i,j]);
         Calc.SetToNM(Common.nList[zX2I],
