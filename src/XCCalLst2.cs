@@ -45,7 +45,7 @@ namespace MyNamespace
       {
          Put(zI, Real(x) && Real(m) && Real(s), () =>
          {
-            if(Zero(s)) return Err("NormC: the standard deviation must not be 0");
+            if(IsZ(s)) return Err("NormC: the standard deviation must not be 0");
             MultiF r2 = new MultiF(Calc.fMC);
             MultiFD.SqRootF(MultiFD.fTwo, r2);
             return Erfc(-(x - m) / (s * r2)) / 2;
@@ -61,7 +61,7 @@ namespace MyNamespace
       {
          Put(zI, false, () =>
          {
-            if(Zero(x)) return Cx(0);
+            if(IsZ(x)) return Cx(0);
             if(x == MultiCD.cOne) return Err("Li has a pole at 1");
             return Ei(Ln(x));
          });
@@ -160,7 +160,7 @@ namespace MyNamespace
       static bool IntArg(MultiC x, string name, int min, out int n)
       {
          n = 0;
-         if(!IsInt(x) || Mag(x) > 9 || (Mag(x) >= 0 && Dbl(x) < min))
+         if(!IsInt(x) || L10(x) > 9 || (L10(x) >= 0 && Dbl(x) < min))
          {
             Err(name + " needs an integer argument of at least " + min);
             return false;
@@ -174,7 +174,7 @@ namespace MyNamespace
       static double loss;
       static void Lose(double big, MultiC r)
       {
-         double m = MagC(r);
+         double m = L10C(r);
          if(double.IsInfinity(m)) return;
          if(big - m > loss) loss = Math.Min(big - m, 4.0 * Dg());
       }
@@ -208,8 +208,7 @@ namespace MyNamespace
       static MultiF Big(BigInteger v) { MultiF f = new MultiF(Calc.fMC); MultiFD.SetToBigF(v, f, Calc.fMC + 1); return f; }
       static MultiF Frac(BigInteger n, BigInteger d) { return Big(n) / Big(d); }
 
-      internal static bool Real(MultiC x) { return MultiFD.ZTestF(x.I); }
-      static bool Zero(MultiC x) { return MultiCD.ZTestC(x); }
+      static bool IsZ(MultiC x) { return MultiCD.ZTestC(x); }
       internal static bool IsInt(MultiC x)
       {
          if(!Real(x)) return false;
@@ -221,23 +220,23 @@ namespace MyNamespace
       static bool PosInt(MultiC x, out int n)
       {
          n = 0;
-         if(!IsInt(x) || x.S || Mag(x) > 9 || MultiFD.ZTestF(x)) return false;
+         if(!IsInt(x) || x.S || L10(x) > 9 || MultiFD.ZTestF(x)) return false;
          MultiFD.Get1F(out n, x);
          return true;
       }
       static double Dbl(MultiF x) { return MultiFD.ToDouble(x); }
       static double AbsD(MultiC x) { double a = Dbl(x), b = Dbl(x.I); return Math.Sqrt(a * a + b * b); }
       // log10 |x|, minus infinity at zero
-      static double Mag(MultiF x)
+      static double L10(MultiF x)
       {
          int n = x.N;
          while(n > 0 && x.V[n - 1] == 0) n--;
          if(n == 0) return double.NegativeInfinity;
          return MultiID.muDMax * (double)(x.C + n - 1) + Math.Log10(x.V[n - 1]);
       }
-      static double MagC(MultiC x) { return Math.Max(Mag(x), Mag(x.I)); }
+      static double L10C(MultiC x) { return Math.Max(L10(x), L10(x.I)); }
       // true when the terms have fallen below the digits of sum
-      static bool Small(MultiC term, MultiC sum) { return Zero(term) || MagC(term) < MagC(sum) - Dg() - 2; }
+      static bool Small(MultiC term, MultiC sum) { return IsZ(term) || L10C(term) < L10C(sum) - Dg() - 2; }
 
       static MultiC TimesI(MultiC x)
       {
@@ -248,19 +247,10 @@ namespace MyNamespace
          return r;
       }
 
-      // the elementary functions through the list
-      static MultiC Slot(Action<int> f)
-      {
-         int t;
-         Common.InitNAdd(1, "Special-tI", out t);
-         f(t);
-         MultiC r = Cx((MultiC)Common.nList[t]);
-         Common.LDelete(t);
-         return r;
-      }
-      internal static MultiC Exp(MultiC x) { return Slot(t => ExpN(x, t)); }
-      internal static MultiC Ln(MultiC x) { return Slot(t => LnLN(x, false, t)); }
-      static MultiF Pi() { MultiF p = new MultiF(Calc.fMC); MultiFD.SetToF(Common.nList[XPCalLst.GetPiPtr()], p); return p; }
+      // the elementary kernels, at the precision they find
+      internal static MultiC Exp(MultiC x) { return ExpC(x); }
+      internal static MultiC Ln(MultiC x) { return LnC(x) ?? Cx(0); }
+      static MultiF Pi() { return XPCalLst.PiF(); }
       static MultiF EulerG() { MultiF p = new MultiF(Calc.fMC); MultiFD.SetToF(Common.nList[XPCalLst.GetEulerGPtr()], p); return p; }
       static MultiC Ln2() { return Ln(Cx(2)); }
 
@@ -279,8 +269,8 @@ namespace MyNamespace
       // x^y, principal; whole real powers are multiplied out
       static MultiC Pow(MultiC x, MultiC y)
       {
-         if(IsInt(y) && Mag(y) < 5) { int n; MultiFD.Get1F(out n, y); if(n >= 0 || !Zero(x)) return PowI(x, n); }
-         if(Zero(x))
+         if(IsInt(y) && L10(y) < 5) { int n; MultiFD.Get1F(out n, y); if(n >= 0 || !IsZ(x)) return PowI(x, n); }
+         if(IsZ(x))
          {
             if(Dbl(y) > 0) return Cx(0);
             return Err("0 to a power whose real part is not positive");
@@ -313,7 +303,7 @@ namespace MyNamespace
          MultiF n = RoundR(z);
          MultiC u = (z - n) * Pi();
          MultiC r;
-         if(Zero(u)) return Cx(0);
+         if(IsZ(u)) return Cx(0);
          if(Math.Abs(Dbl(u.I)) < 1)
          {
             MultiC u2 = u * u, t = Cx(u);
@@ -515,7 +505,7 @@ namespace MyNamespace
          for(int j = 0; j < n; j++)
          {
             MultiC d = x + j;
-            if(Zero(d)) return Err("BetaC has a pole where x or y is 0, -1, -2, ...");
+            if(IsZ(d)) return Err("BetaC has a pole where x or y is 0, -1, -2, ...");
             r = r / d;
             if(j > 0) r = r * j;
          }
@@ -524,7 +514,7 @@ namespace MyNamespace
 
       static MultiC BinoG(MultiC x, MultiC y)
       {
-         if(IsInt(y) && Mag(y) < 6)
+         if(IsInt(y) && L10(y) < 6)
          {
             int n;
             MultiFD.Get1F(out n, y);
@@ -545,7 +535,7 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       static MultiC IncGam(MultiC a, MultiC x, char kind)
       {
-         if(Zero(x))
+         if(IsZ(x))
          {
             if(Dbl(a) <= 0) return Err("Gam" + kind + ": Re(a) must be positive at x = 0");
             if(kind == 'P' || kind == 'L') return Cx(0);
@@ -570,14 +560,14 @@ namespace MyNamespace
             if(kind == 'U') return up;
             if(kind == 'Q') return up / g;
             r = g - up;
-            Lose(MagC(g), r);
+            Lose(L10C(g), r);
             return kind == 'L' ? r : r / g;
          }
          MultiC low = LowerSeries(a, x);
          if(kind == 'L') return low;
          if(kind == 'P') return low / g;
          r = g - low;
-         Lose(MagC(g), r);
+         Lose(L10C(g), r);
          return kind == 'U' ? r : r / g;
       }
       // x^a e^-x sum x^n / (a (a+1) ... (a+n)) for Re x >= 0, x^a sum (-x)^n / (n! (a+n)) else,
@@ -593,7 +583,7 @@ namespace MyNamespace
             if(right) { t = t * x / (a + n); term = t; }
             else { t = t * -x / n; term = t / (a + n); }
             sum = sum + term;
-            big = Math.Max(big, MagC(term));
+            big = Math.Max(big, L10C(term));
             if(n > ax && Small(term, sum)) break;
             if(n % 1000 == 0 && Stop()) break;
          }
@@ -605,18 +595,18 @@ namespace MyNamespace
       {
          MultiC tiny = Cx(1);
          tiny.C = -(Calc.fMC + 4);
-         MultiC b = x + 1 - a, c = 1 / tiny, d = Zero(b) ? 1 / tiny : 1 / b, h = Cx(d);
+         MultiC b = x + 1 - a, c = 1 / tiny, d = IsZ(b) ? 1 / tiny : 1 / b, h = Cx(d);
          for(int i = 1; i < 10000000; i++)
          {
             MultiC an = (a - i) * i;
             b = b + 2;
             d = an * d + b;
-            d = Zero(d) ? 1 / tiny : 1 / d;
+            d = IsZ(d) ? 1 / tiny : 1 / d;
             c = b + an / c;
-            if(Zero(c)) c = tiny;
+            if(IsZ(c)) c = tiny;
             MultiC del = d * c;
             h = h * del;
-            if(MagC(del - 1) < -Dg() - 1) break;
+            if(L10C(del - 1) < 2 - Dg()) break;
             if(i % 1000 == 0 && Stop()) break;
          }
          return Exp(a * Ln(x) - x) * h;
@@ -642,13 +632,13 @@ namespace MyNamespace
       static bool LeftHalf(MultiC z) { return z.S || (MultiFD.ZTestF(z) && z.I.S); }
       static MultiC Erf(MultiC z)
       {
-         if(Zero(z)) return Cx(0);
+         if(IsZ(z)) return Cx(0);
          if(LeftHalf(z)) return -Erf(-z);
          return IncGam(Half(), z * z, 'P');
       }
       static MultiC Erfc(MultiC z)
       {
-         if(Zero(z)) return Cx(1);
+         if(IsZ(z)) return Cx(1);
          if(LeftHalf(z)) return 2 - Erfc(-z);
          return IncGam(Half(), z * z, 'Q');
       }
@@ -658,7 +648,7 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       static MultiC E1(MultiC z)
       {
-         if(Zero(z)) return Err("E1 has a pole at 0");
+         if(IsZ(z)) return Err("E1 has a pole at 0");
          if(Dbl(z) > 0 && AbsD(z) > Dg() * Ln10 / 4) return UpperCF(Cx(0), z);
          return Redo(() =>
          {
@@ -670,7 +660,7 @@ namespace MyNamespace
                t = t * -z / k;
                MultiC term = t / k;
                sum = sum + term;
-               big = Math.Max(big, MagC(term));
+               big = Math.Max(big, L10C(term));
                if(k > az && Small(term, sum)) break;
                if(k % 1000 == 0 && Stop()) break;
             }
@@ -681,7 +671,7 @@ namespace MyNamespace
       }
       static MultiC Ei(MultiC z)
       {
-         if(Zero(z)) return Err("Ei has a pole at 0");
+         if(IsZ(z)) return Err("Ei has a pole at 0");
          if(Dbl(z) < 0 && AbsD(z) > Dg() * Ln10 / 4)
          {
             MultiC r = -E1(-z);
@@ -699,7 +689,7 @@ namespace MyNamespace
                t = t * z / k;
                MultiC term = t / k;
                sum = sum + term;
-               big = Math.Max(big, MagC(term));
+               big = Math.Max(big, L10C(term));
                if(k > az && Small(term, sum)) break;
                if(k % 1000 == 0 && Stop()) break;
             }
@@ -718,7 +708,7 @@ namespace MyNamespace
       // m^-s, multiplied out for small whole s
       static MultiC PowM(int m, MultiC s)
       {
-         if(IsInt(s) && Mag(s) < 4) { int n; MultiFD.Get1F(out n, s); return PowI(Cx(m), -n); }
+         if(IsInt(s) && L10(s) < 4) { int n; MultiFD.Get1F(out n, s); return PowI(Cx(m), -n); }
          return Exp(-s * Ln(Cx(m)));
       }
       // sum (-1)^k/(k+1)^s (eta) or sum (-1)^k/(2k+1)^s (beta), weighted by Borwein's d_k
@@ -750,7 +740,7 @@ namespace MyNamespace
 
       internal static MultiC Zeta(MultiC s)
       {
-         if(IsInt(s) && Mag(s) < 6)
+         if(IsInt(s) && L10(s) < 6)
          {
             int n;
             MultiFD.Get1F(out n, s);
@@ -800,7 +790,7 @@ namespace MyNamespace
       {
          int p = Calc.fMC;
          MultiC dv = 1 - Exp((1 - s) * Ln2());
-         double lost = -MagC(dv);
+         double lost = -L10C(dv);
          if(lost > 0)
          {
             XPCalLst.ExpandMore((int)(lost / MultiID.muDMax) + 1);
@@ -817,7 +807,7 @@ namespace MyNamespace
       }
       static MultiC DBeta(MultiC s)
       {
-         if(NonPosInt(s) && Mag(s) < 6)
+         if(NonPosInt(s) && L10(s) < 6)
          {
             // beta(-n) = E_n / 2
             int n;
@@ -849,11 +839,11 @@ namespace MyNamespace
             {
                MultiC term = Pow(a + n, -s);
                sum = sum + term;
-               big = Math.Max(big, MagC(term));
+               big = Math.Max(big, L10C(term));
             }
             MultiC b = a + N, bs = Exp(-s * Ln(b));
             MultiC tail = b * bs / (s - 1) + bs / 2;
-            big = Math.Max(big, MagC(tail));
+            big = Math.Max(big, L10C(tail));
             sum = sum + tail;
             MultiC poch = Cx(s), bp = bs / b, b2 = 1 / (b * b);
             MultiF fact = new MultiF(Calc.fMC);
@@ -862,7 +852,7 @@ namespace MyNamespace
             {
                MultiC term = B2k(k) / fact * poch * bp;
                sum = sum + term;
-               big = Math.Max(big, MagC(term));
+               big = Math.Max(big, L10C(term));
                if(Small(term, sum)) break;
                poch = poch * (s + (2 * k - 1)) * (s + 2 * k);
                bp = bp * b2;
@@ -882,10 +872,10 @@ namespace MyNamespace
       internal static MultiC LerchPhi(MultiC z, MultiC s, MultiC a)
       {
          if(NonPosInt(a)) return Err("Lerch: a must not be 0, -1, -2, ...");
-         if(Zero(z)) return Pow(a, -s);
+         if(IsZ(z)) return Pow(a, -s);
          if(z == MultiCD.cOne) return Hurwitz(s, a);
          MultiF r2 = (MultiF)z * (MultiF)z + z.I * z.I - 1;
-         if(!r2.S && Mag(r2) > -Dg() / 2) return Err("Lerch: |x| must not exceed 1");
+         if(!r2.S && L10(r2) > -Dg() / 2) return Err("Lerch: |x| must not exceed 1");
          return Redo(() => LerchTail(z, s, a));
       }
       static MultiC LerchTail(MultiC z, MultiC s, MultiC a)
@@ -900,13 +890,13 @@ namespace MyNamespace
          {
             MultiC term = zn * Pow(a + n, -s);
             sum = sum + term;
-            big = Math.Max(big, MagC(term));
+            big = Math.Max(big, L10C(term));
             zn = zn * z;
             if(n % 1000 == 0 && Stop()) return Cx(0);
          }
          MultiC b = a + N, bk = Exp(-s * Ln(b)), u = z / (1 - z);
          MultiC tail = bk / (1 - z), bin = Cx(1);
-         double least = MagC(tail);
+         double least = L10C(tail);
          // Li_-k(z) = P_k(u) with P_0 = u and P_k = u (1+u) P_(k-1)', so the coefficients of u^i
          // go p_i <- i p_i + (i-1) p_(i-1): they are j! S(k+1, j+1) for i = j+1
          List<MultiF> pc = new List<MultiF>();
@@ -926,22 +916,22 @@ namespace MyNamespace
             {
                MultiC v = up[i] * pc[i];
                c = c + v;
-               cbig = Math.Max(cbig, MagC(v));
+               cbig = Math.Max(cbig, L10C(v));
             }
             bin = bin * (-s - (k - 1)) / k;
             bk = bk / b;
             // Li_-k(-1) is 0 for even k: a c_k that cancels to nothing is left out
-            if(MagC(c) < cbig - Dg() + 4) continue;
+            if(L10C(c) < cbig - Dg() + 4) continue;
             Lose(cbig, c);
             MultiC term = c * bin * bk;
             // the tail is asymptotic: stop where its terms have clearly turned to grow
-            if(MagC(term) > least + 10) break;
-            least = Math.Min(least, MagC(term));
+            if(L10C(term) > least + 10) break;
+            least = Math.Min(least, L10C(term));
             tail = tail + term;
             if(Small(term, tail)) break;
          }
          tail = zn * tail;
-         big = Math.Max(big, MagC(tail));
+         big = Math.Max(big, L10C(tail));
          MultiC r = sum + tail;
          Lose(big, r);
          return r;
@@ -954,9 +944,9 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       static MultiC Polylog(MultiC s, MultiC z)
       {
-         if(Zero(z)) return Cx(0);
+         if(IsZ(z)) return Cx(0);
          int n = 0;
-         bool whole = IsInt(s) && Mag(s) < 6;
+         bool whole = IsInt(s) && L10(s) < 6;
          if(whole) MultiFD.Get1F(out n, s);
          if(whole && n <= 0) return Redo(() => LiNeg(-n, z));
          if(z == MultiCD.cOne) return Zeta(s);
@@ -1048,7 +1038,7 @@ namespace MyNamespace
             if(j > 0) f *= j;
             MultiC v = up * Big(f * row[j]);
             sum = sum + v;
-            big = Math.Max(big, MagC(v));
+            big = Math.Max(big, L10C(v));
             up = up * u;
          }
          Lose(big, sum);
@@ -1061,7 +1051,7 @@ namespace MyNamespace
       // R(x) = 1 + sum (ln x)^k / (k k! zeta(k+1))
       internal static MultiC RiemannR(MultiC x)
       {
-         if(x.S || Zero(x)) return Err("Ri needs x > 0");
+         if(x.S || IsZ(x)) return Err("Ri needs x > 0");
          return Redo(() =>
          {
             MultiC l = Ln(x), t = Cx(1), sum = Cx(1);
@@ -1071,7 +1061,7 @@ namespace MyNamespace
                t = t * l / k;
                MultiC term = t / (Zeta(Cx(k + 1)) * k);
                sum = sum + term;
-               big = Math.Max(big, MagC(term));
+               big = Math.Max(big, L10C(term));
                if(k > al && Small(term, sum)) break;
             }
             Lose(big, sum);
@@ -1083,7 +1073,7 @@ namespace MyNamespace
       static MultiC Cis2Pi(MultiC x)
       {
          MultiC f = x - RoundR(x);
-         if(Zero(f)) return Cx(1);
+         if(IsZ(f)) return Cx(1);
          if(f * 2 == Cx(1) || f * 2 == Cx(-1)) return Cx(-1);
          return Exp(TimesI(f * Pi() * 2));
       }
@@ -1100,12 +1090,12 @@ namespace MyNamespace
       }
       static MultiC LerchT(MultiC z, MultiC s, MultiC a, bool T)
       {
-         if(!T || !(a.S || Zero(a))) return LerchPhi(z, s, a);
+         if(!T || !(a.S || IsZ(a))) return LerchPhi(z, s, a);
          // the terms with n + a <= 0 one by one, then z^n0 Phi(z, s, a + n0)
          MultiC head = Cx(0), zn = Cx(1), b = Cx(a);
-         while(b.S || Zero(b))
+         while(b.S || IsZ(b))
          {
-            if(!Zero(b)) head = head + zn * Pow(-b, -s);
+            if(!IsZ(b)) head = head + zn * Pow(-b, -s);
             zn = zn * z;
             b = b + 1;
             if(Stop()) return Cx(0);
