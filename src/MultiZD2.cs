@@ -63,9 +63,154 @@ namespace MyNamespace
          z.Rs = rs; z.Cs = cs;
       }
 
-      public static void InvZ(MultiZ x, MultiZ z) { throw new NotImplementedException("Matrix, polynomial and quaternion functions: the missing matrix-level members"); }
-      public static void LUdecomp(MultiZ a, int[] indx, MultiC d, out bool singular) { throw new NotImplementedException("Matrix, polynomial and quaternion functions: the missing matrix-level members"); }
-      public static void LUbackSub(MultiZ a, int[] indx, MultiZ b) { throw new NotImplementedException("Matrix, polynomial and quaternion functions: the missing matrix-level members"); }
-      public static MultiZ Diagonal(MultiZ x) { throw new NotImplementedException("Matrix, polynomial and quaternion functions: the missing matrix-level members"); }
+      /// <summary>
+      /// z = the inverse of the square matrix x, from its LU decomposition; a singular x reports
+      /// ErrSingular and leaves z as it was.
+      /// </summary>
+      public static void InvZ(MultiZ x, MultiZ z)
+      {
+         if(x.Rs == 0 || x.Rs != x.Cs) { ErrNotSquare(); return; }
+         bool exSav = MultiFD.expanded; int fMCsav = Calc.fMC; int mMaxSav = MultiID.mMax;
+         XPCalLst.Expand();
+         int n = x.Rs;
+         MultiZ a = new MultiZ(Calc.fMC, n, n);
+         a &= x;
+         int[] indx = new int[n];
+         MultiC d = new MultiC(1);
+         bool singular;
+         LUdecomp(a, indx, d, out singular);
+         if(singular) { ErrSingular(); }
+         else
+         {
+            // the columns of the identity, solved all at once
+            MultiZ b = new MultiZ(Calc.fMC, n, n);
+            for(int i = 0; i < n; i++) b.E[i, i] &= 1;
+            LUbackSub(a, indx, b);
+            Calc.SetToNM(b, z);
+         }
+         MultiFD.expanded = exSav; Calc.fMC = fMCsav; MultiID.mMax = mMaxSav;
+         if(!singular) Calc.NormNM(z);
+      }
+
+      /// <summary>
+      /// LU decomposition in place with row pivoting (largest magnitude in the column): a holds U
+      /// on and above the diagonal and the multipliers of L below it, for the rows in pivot order.
+      /// indx[k] is the row swapped with row k at step k (LUbackSub replays the swaps), d becomes
+      /// +1 or -1 by the parity of the swaps (Determinant multiplies the diagonal onto it), and
+      /// singular is set when a pivot is zero; that column is then left as it is.
+      /// </summary>
+      public static void LUdecomp(MultiZ a, int[] indx, MultiC d, out bool singular)
+      {
+         int n = a.Rs;
+         singular = false;
+         d &= 1;
+         int p = UserPrec();
+         for(int k = 0; k < n; k++)
+         {
+            int imax = k;
+            MultiF big = Mag2(a.E[k, k]);
+            for(int i = k + 1; i < n; i++)
+            {
+               MultiF t = Mag2(a.E[i, k]);
+               if(t > big) { big = t; imax = i; }
+            }
+            indx[k] = imax;
+            if(imax != k)
+            {
+               for(int j = 0; j < n; j++) { MultiC t = a.E[k, j]; a.E[k, j] = a.E[imax, j]; a.E[imax, j] = t; }
+               MultiCD.ChSC(d);
+            }
+            if(MultiCD.ZTestC(a.E[k, k])) { singular = true; continue; }
+            for(int i = k + 1; i < n; i++)
+            {
+               if(MultiCD.ZTestC(a.E[i, k])) continue;
+               MultiC l = a.E[i, k] / a.E[k, k];
+               a.E[i, k] &= l;
+               for(int j = k + 1; j < n; j++)
+               {
+                  MultiC prod = l * a.E[k, j];
+                  long scale = Math.Max(Order(a.E[i, j]), Order(prod));
+                  MultiCD.SubC(a.E[i, j], prod, a.E[i, j]);
+                  // a difference below the user's precision of its operands is rounding left
+                  // over from a cancellation: it is made an exact zero, so a singular matrix
+                  // shows a zero pivot
+                  if(Below(a.E[i, j], scale, p)) MultiCD.SetToC(MultiCD.cZero, a.E[i, j]);
+               }
+            }
+         }
+      }
+
+      /// <summary>
+      /// Solves a x = b for each column of b, in place, with a and indx from LUdecomp.
+      /// </summary>
+      public static void LUbackSub(MultiZ a, int[] indx, MultiZ b)
+      {
+         int n = a.Rs;
+         for(int c = 0; c < b.Cs; c++)
+         {
+            // forward substitution with L (unit diagonal), replaying the row swaps
+            for(int i = 0; i < n; i++)
+            {
+               int ip = indx[i];
+               if(ip != i) { MultiC t = b.E[ip, c]; b.E[ip, c] = b.E[i, c]; b.E[i, c] = t; }
+               for(int j = 0; j < i; j++)
+                  if(!MultiCD.ZTestC(a.E[i, j])) b.E[i, c] &= b.E[i, c] - a.E[i, j] * b.E[j, c];
+            }
+            // back substitution with U
+            for(int i = n - 1; i >= 0; i--)
+            {
+               MultiC sum = new MultiC(Calc.fMC);
+               sum &= b.E[i, c];
+               for(int j = i + 1; j < n; j++) sum &= sum - a.E[i, j] * b.E[j, c];
+               MultiCD.DivC(sum, a.E[i, i], b.E[i, c]);
+            }
+         }
+      }
+
+      /// <summary>
+      /// A row or column vector gives the square diagonal matrix with its elements; any other
+      /// matrix gives its diagonal as a column.
+      /// </summary>
+      public static MultiZ Diagonal(MultiZ x)
+      {
+         if(x.Rs == 0) { ErrNotMatrix(); return new MultiZ(); }
+         MultiZ z;
+         if(x.Rs == 1 || x.Cs == 1)
+         {
+            int n = Math.Max(x.Rs, x.Cs);
+            z = new MultiZ(1, n, n);
+            for(int i = 0; i < n; i++) z.E[i, i] &= (x.Rs == 1 ? x.E[0, i] : x.E[i, 0]);
+         }
+         else
+         {
+            int n = Math.Min(x.Rs, x.Cs);
+            z = new MultiZ(1, n, 1);
+            for(int i = 0; i < n; i++) z.E[i, 0] &= x.E[i, i];
+         }
+         return z;
+      }
+
+      //---------------------------------------------------------------------
+      // Helpers of the matrix functions
+      //---------------------------------------------------------------------
+
+      // |x| squared, as a real
+      public static MultiF Mag2(MultiC x) { return (MultiF)x * (MultiF)x + x.I * x.I; }
+
+      // The super-digit just above the highest nonzero one of either part (long.MinValue for
+      // zero): values whose Orders differ by k differ in size by a factor near 10^(8k).
+      public static long Order(MultiC x) { return Math.Max(Order((MultiF)x), Order(x.I)); }
+      public static long Order(MultiF x)
+      {
+         int n = x.N;
+         while(n > 0 && x.V[n - 1] == 0) n--;
+         return n == 0 ? long.MinValue : x.C + n;
+      }
+
+      // True when x is more than p super-digits below the size given by an Order.
+      public static bool Below(MultiC x, long scale, int p) { return scale != long.MinValue && Order(x) < scale - p; }
+
+      // The user's precision in super-digits: the working one less the guard digits of Expand.
+      public static int UserPrec() { return MultiFD.expanded ? Calc.fMC - MultiFD.fGuard : Calc.fMC; }
    }
 }
