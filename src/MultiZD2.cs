@@ -146,6 +146,7 @@ namespace MyNamespace
       public static void LUbackSub(MultiZ a, int[] indx, MultiZ b)
       {
          int n = a.Rs;
+         int p = UserPrec();
          for(int c = 0; c < b.Cs; c++)
          {
             // forward substitution with L (unit diagonal), replaying the row swaps
@@ -153,18 +154,30 @@ namespace MyNamespace
             {
                int ip = indx[i];
                if(ip != i) { MultiC t = b.E[ip, c]; b.E[ip, c] = b.E[i, c]; b.E[i, c] = t; }
-               for(int j = 0; j < i; j++)
-                  if(!MultiCD.ZTestC(a.E[i, j])) b.E[i, c] &= b.E[i, c] - a.E[i, j] * b.E[j, c];
+               b.E[i, c] &= Reduce(b.E[i, c], a, i, 0, i, b, c, p);
             }
             // back substitution with U
             for(int i = n - 1; i >= 0; i--)
-            {
-               MultiC sum = new MultiC(Calc.fMC);
-               sum &= b.E[i, c];
-               for(int j = i + 1; j < n; j++) sum &= sum - a.E[i, j] * b.E[j, c];
-               MultiCD.DivC(sum, a.E[i, i], b.E[i, c]);
-            }
+               MultiCD.DivC(Reduce(b.E[i, c], a, i, i + 1, n, b, c, p), a.E[i, i], b.E[i, c]);
          }
+      }
+
+      // x less the sum of a[i, j] b[j, c] for j from j0 to j1 - 1; a result below the user's
+      // precision of the terms is cancellation left over and becomes an exact zero
+      static MultiC Reduce(MultiC x, MultiZ a, int i, int j0, int j1, MultiZ b, int c, int p)
+      {
+         MultiC sum = new MultiC(Calc.fMC);
+         sum &= x;
+         long scale = Order(x);
+         for(int j = j0; j < j1; j++)
+         {
+            if(MultiCD.ZTestC(a.E[i, j])) continue;
+            MultiC prod = a.E[i, j] * b.E[j, c];
+            scale = Math.Max(scale, Order(prod));
+            sum &= sum - prod;
+         }
+         if(Below(sum, scale, p)) sum &= MultiCD.cZero;
+         return sum;
       }
 
       /// <summary>

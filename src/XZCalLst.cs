@@ -6183,6 +6183,7 @@ public static void RToDegN(int zI) {
     // The ascending sort is applied only when the caller was not already in expanded mode.
     if(exSav == false) {
       int n;
+      x = new MultiZ(); // the sort's scratch value, not the caller's matrix
       for(int j=1; j<z.Rs; j++) {
         Calc.SetToNM(z.E[j ,0], x);
         for(n=j-1; n>=0; n--) {
