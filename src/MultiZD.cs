@@ -619,6 +619,7 @@ namespace MyNamespace
           z.E[2, 0] &= (MultiC)Common.nList[Nw] * x.E[2, 0];
           XPCalLst.CosN(t, Nw);
           z.E[3, 0] &= (MultiC)Common.nList[Nw];
+          Common.LDelete(Nw);
           MultiFD.expanded = temp2; Calc.fMC = temp3; MultiID.mMax = temp4;
         }
         public static void MToR(MultiZ x, MultiZ z) {

@@ -979,6 +979,7 @@ public partial class XZCalLst {
       XCCalLst.PowN(x, y, zI);
       return;
     }
+    if(x.Rs!=0 && y.Rs==0) { PowMat(x, y, zI); return; } // a matrix to a scalar power
     if(x.Rs!=y.Rs || x.Cs!=y.Cs) {
       MultiZD.ErrIncompatible();
       return;
@@ -5157,7 +5158,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    // Make monic
+    // Make monic (a copy: p is the caller's)
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolMonic(p);
     int i;
     int n = p.Rs-1;
@@ -5209,8 +5211,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    PolMonic(x);
     Calc.SetToN(x, zI);
+    PolMonic(Common.nList[zI]);
   }
   
   public static void PolNorm(MultiZ z) {
@@ -5247,8 +5249,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    PolNorm(x);
     Calc.SetToN(x, zI);
+    PolNorm(Common.nList[zI]);
   }
   
   public static void PolAdd(MultiZ u, MultiZ v, MultiZ z) {
@@ -5312,7 +5314,8 @@ public static void RToDegN(int zI) {
   /// </summary>
   public static void PolDisc(MultiZ p, MultiZ z) {
     // Discriminant of p
-    // normalize p
+    // normalize a copy of p
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolNorm(p);
     if(p.Cs != 1) {
       MultiZD.ErrNotColumn();
@@ -5699,7 +5702,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    // PolMonic changes the caller's p in place.
+    // PolMonic works on a copy, so the caller's p stays as it is.
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolMonic(p);
     MultiZ zTempZ = new MultiZ(Calc.fMC);
     zTempZ &= MultiZD.mOne;
@@ -5753,7 +5757,8 @@ public static void RToDegN(int zI) {
       MultiID.MuWriteErr("PolSturm: Interval not real");
       return;
     }
-    // PolMonic works in place, so the caller's p leaves this method normalized and monic.
+    // PolMonic works on a copy, so the caller's p stays as it is.
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolMonic(p);
     if(p.Rs == 1) {
       z &= MultiZD.mZero;
@@ -6022,6 +6027,7 @@ public static void RToDegN(int zI) {
         }
       }
     }
+    Common.LDelete(mI);
     return(zOut);
   }
   public static void AdjointN(int zI) {

@@ -39,6 +39,36 @@ namespace MyNamespace
       }
 
       /// <summary>
+      /// zI = x^y for a square matrix x and an integer y, by repeated squaring; a negative y
+      /// takes the inverse first, and y = 0 gives the identity.
+      /// </summary>
+      public static void PowMat(MultiZ x, MultiZ y, int zI)
+      {
+         if(x.Rs != x.Cs) { MultiZD.ErrNotSquare(); return; }
+         MultiF yi = new MultiF(Calc.fMC);
+         MultiFD.IntF(y, yi);
+         if(yi != (MultiF)y || !MultiFD.ZTestF(y.I)) { MultiID.MuWriteErr("A matrix power needs an integer exponent"); return; }
+         int k;
+         MultiFD.Get1F(out k, yi);
+         if(MultiID.muErr) return;
+         bool exSav = MultiFD.expanded; int fMCsav = Calc.fMC; int mMaxSav = MultiID.mMax;
+         XPCalLst.Expand();
+         int n = x.Rs;
+         MultiZ b = new MultiZ(Calc.fMC, n, n), r = new MultiZ(Calc.fMC, n, n);
+         if(k < 0) MultiZD.InvZ(x, b); else b &= x;
+         for(int i = 0; i < n; i++) r.E[i, i] &= 1;
+         for(long e = Math.Abs((long)k); e > 0 && !MultiID.muErr; e >>= 1)
+         {
+            if((e & 1) != 0) MultiZD.MulZ(r, b, r);
+            if(e > 1) MultiZD.MulZ(b, b, b);
+         }
+         MultiFD.expanded = exSav; Calc.fMC = fMCsav; MultiID.mMax = mMaxSav;
+         if(MultiID.muErr) return;
+         Calc.SetToN(r, zI);
+         Calc.NormN(zI);
+      }
+
+      /// <summary>
       /// Minimal polynomial (monic, highest power first): the first power x^k that is a
       /// combination of I, x, ..., x^(k-1). The powers are reduced one after another against the
       /// earlier ones by elimination, each carrying the polynomial it stands for; a power whose
