@@ -5654,6 +5654,7 @@ public static void RToDegN(int zI) {
     if(polish) {
       for(j=0; j<m1; j++) {
         Laguer(a, out n2, rr.E[j, 0], polish);
+        MultiCD.ClearSmall(rr.E[j, 0]);
       }
       int fndI;
       Common.LFind("Pi", out fndI);
