@@ -2455,7 +2455,7 @@ public partial class XZCalLst {
 
   
   /// <summary>
-  /// Insertion sort that is descending along w's single row, so the smallest value ends last.
+  /// Insertion sort that is ascending along w's single row, so the smallest value ends in column 0.
   /// The matching columns of u and v move with each value, and equal values keep their order.
   /// </summary>
   public static void SortUWV(MultiZ u, MultiZ w, MultiZ v) {
@@ -2477,7 +2477,7 @@ public partial class XZCalLst {
         Calc.SetToNM(v.E[k,j], vZ.E[k,0]);
       }
       for(i=j-1 ; i>=0 ; i--) {
-        if(w.E[0,i] >= p) {
+        if(w.E[0,i] <= p) {
           break;
         }
         Calc.SetToNM(w.E[0,i], w.E[0,i+1]);

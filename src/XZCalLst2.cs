@@ -236,7 +236,7 @@ namespace MyNamespace
 
       /// <summary>
       /// Singular value decomposition a = u diag(w) v^H by one-sided Jacobi rotations: a (m x n)
-      /// is replaced by u (m x n), w gets the n singular values as a row, largest first, and v
+      /// is replaced by u (m x n), w gets the n singular values as a row, smallest first, and v
       /// the n x n unitary v. A singular value below the user's precision of the largest is
       /// made an exact 0, and its column of u is 0.
       /// </summary>
@@ -329,7 +329,7 @@ namespace MyNamespace
       /// <summary>
       /// Full singular value decomposition of the first a.Cs - p columns of a, taken with as many
       /// rows as columns when it has fewer (zero rows added): u is square and unitary, w the row
-      /// of singular values (largest first) and v as in SVD. a is left as it is, except that its
+      /// of singular values (smallest first) and v as in SVD. a is left as it is, except that its
       /// last p columns b are replaced by u^H b (a then needs at least as many rows as columns).
       /// </summary>
       public static void CSVD(MultiZ a, int p, MultiZ u, MultiZ w, MultiZ v)

@@ -67,8 +67,8 @@ namespace MyNamespace
       {
          // L (multipliers) below the diagonal, U on and above it, rows in pivot order
          Assert.Equal("{6,3;0.66666666666666666666666666666667,1}", Run("Decomp({4,3;6,3})"));
-         // singular values largest first, and u diag(w) v^H gives the matrix back
-         Assert.Equal("{9.5255180915651082152532097646797,0.51430058065864427249187324348138}",
+         // singular values smallest first, and u diag(w) v^H gives the matrix back
+         Assert.Equal("{0.51430058065864427249187324348138,9.5255180915651082152532097646797}",
             Run("SVD({1,2;3,4;5,6})"));
          Assert.Equal("{1,2;3,4;5,6}", Run("MatU*Diagonal(MatW)*ConjTran(MatV)"));
          Assert.Equal("{0.6,-0.7;-0.2,0.4}", Run("SVD({4,7;2,6}); SVDInv(MatU, MatW, MatV)").Split('\n')[1]);
