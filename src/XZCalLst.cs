@@ -979,6 +979,7 @@ public partial class XZCalLst {
       XCCalLst.PowN(x, y, zI);
       return;
     }
+    if(x.Rs!=0 && y.Rs==0) { PowMat(x, y, zI); return; } // a matrix to a scalar power
     if(x.Rs!=y.Rs || x.Cs!=y.Cs) {
       MultiZD.ErrIncompatible();
       return;
@@ -5158,7 +5159,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    // Make monic
+    // Make monic (a copy: p is the caller's)
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolMonic(p);
     int i;
     int n = p.Rs-1;
@@ -5210,8 +5212,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    PolMonic(x);
     Calc.SetToN(x, zI);
+    PolMonic(Common.nList[zI]);
   }
   
   public static void PolNorm(MultiZ z) {
@@ -5248,8 +5250,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    PolNorm(x);
     Calc.SetToN(x, zI);
+    PolNorm(Common.nList[zI]);
   }
   
   public static void PolAdd(MultiZ u, MultiZ v, MultiZ z) {
@@ -5313,7 +5315,8 @@ public static void RToDegN(int zI) {
   /// </summary>
   public static void PolDisc(MultiZ p, MultiZ z) {
     // Discriminant of p
-    // normalize p
+    // normalize a copy of p
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolNorm(p);
     if(p.Cs != 1) {
       MultiZD.ErrNotColumn();
@@ -5652,6 +5655,7 @@ public static void RToDegN(int zI) {
     if(polish) {
       for(j=0; j<m1; j++) {
         Laguer(a, out n2, rr.E[j, 0], polish);
+        MultiCD.ClearSmall(rr.E[j, 0]);
       }
       int fndI;
       Common.LFind("Pi", out fndI);
@@ -5700,7 +5704,8 @@ public static void RToDegN(int zI) {
       MultiZD.ErrNotColumn();
       return;
     }
-    // PolMonic changes the caller's p in place.
+    // PolMonic works on a copy, so the caller's p stays as it is.
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolMonic(p);
     MultiZ zTempZ = new MultiZ(Calc.fMC);
     zTempZ &= MultiZD.mOne;
@@ -5754,7 +5759,8 @@ public static void RToDegN(int zI) {
       MultiID.MuWriteErr("PolSturm: Interval not real");
       return;
     }
-    // PolMonic works in place, so the caller's p leaves this method normalized and monic.
+    // PolMonic works on a copy, so the caller's p stays as it is.
+    MultiZ q = new MultiZ(); Calc.SetToNM(p, q); p = q;
     PolMonic(p);
     if(p.Rs == 1) {
       z &= MultiZD.mZero;
@@ -6023,6 +6029,7 @@ public static void RToDegN(int zI) {
         }
       }
     }
+    Common.LDelete(mI);
     return(zOut);
   }
   public static void AdjointN(int zI) {
@@ -6184,6 +6191,7 @@ public static void RToDegN(int zI) {
     // The ascending sort is applied only when the caller was not already in expanded mode.
     if(exSav == false) {
       int n;
+      x = new MultiZ(); // the sort's scratch value, not the caller's matrix
       for(int j=1; j<z.Rs; j++) {
         Calc.SetToNM(z.E[j ,0], x);
         for(n=j-1; n>=0; n--) {
