@@ -186,7 +186,7 @@ namespace MyNamespace
          if(loss > 10 && !MultiID.muErr)
          {
             int p = Calc.fMC;
-            XPCalLst.ExpandMore((int)(loss / MultiID.muDMax) + 1);
+            XPCalLst.More((int)(loss / MultiID.muDMax) + 1);
             loss = 0;
             r = f();
             Calc.fMC = p;
@@ -410,7 +410,7 @@ namespace MyNamespace
          int need = Math.Max(n, sftP >= p ? sft.Count - 1 : 0);
          try
          {
-            XPCalLst.ExpandMore((int)Math.Ceiling((0.4 * need + 10) / MultiID.muDMax));
+            XPCalLst.More((int)Math.Ceiling((0.4 * need + 10) / MultiID.muDMax));
             int m = need + 2;
             MultiF[] c = new MultiF[m];
             for(int k = 1; k <= m; k++) c[k - 1] = B2k(k) / ((2 * k) * (2 * k - 1));
@@ -450,7 +450,7 @@ namespace MyNamespace
          if(Dbl(z) < -SFTCount()) return Pi() / (SinPi(z) * Gam(1 - z));
          int p = Calc.fMC;
          double aw = AbsD(z) + SFTCount();
-         XPCalLst.ExpandMore((int)(Math.Log10(aw * Math.Log(aw) + 1) / MultiID.muDMax) + 1);
+         XPCalLst.More((int)(Math.Log10(aw * Math.Log(aw) + 1) / MultiID.muDMax) + 1);
          int n = SFTCount();
          int shift = ShiftFor(z, n);
          MultiC prod = Cx(1);
@@ -716,7 +716,7 @@ namespace MyNamespace
       {
          double t = Math.Abs(Dbl(s.I));
          int p = Calc.fMC;
-         XPCalLst.ExpandMore((int)(t * Math.PI / 2 / Ln10 / MultiID.muDMax) + 1);
+         XPCalLst.More((int)(t * Math.PI / 2 / Ln10 / MultiID.muDMax) + 1);
          int n = (int)Math.Ceiling((Dg() * Ln10 + Math.PI * t + Math.Log(1 + 2 * t) + 3) / 1.7627) + 1;
          BigInteger[] d = new BigInteger[n + 1];
          BigInteger term = 1, sum = 1;
@@ -793,7 +793,7 @@ namespace MyNamespace
          double lost = -L10C(dv);
          if(lost > 0)
          {
-            XPCalLst.ExpandMore((int)(lost / MultiID.muDMax) + 1);
+            XPCalLst.More((int)(lost / MultiID.muDMax) + 1);
             dv = 1 - Exp((1 - s) * Ln2());
          }
          MultiC r = AltSum(s, false) / dv;

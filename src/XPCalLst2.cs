@@ -51,7 +51,7 @@ namespace MyNamespace
          if(eulerGP < Calc.fMC)
          {
             int p = Calc.fMC, mm = MultiID.mMax;
-            ExpandMore(1);
+            More(1);
             int n = (int)Math.Ceiling(Calc.fMC * MultiID.muDMax * Math.Log(10) / 4) + 1;
             int K = (int)Math.Ceiling(3.5911 * n) + 1;
             MultiF nn = new MultiF(Calc.fMC), a = new MultiF(Calc.fMC), b = new MultiF(Calc.fMC);

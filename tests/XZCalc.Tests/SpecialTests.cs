@@ -106,6 +106,8 @@ namespace MyNamespace
          Is("-0.5", "Bern(1)");
          Is("-50521", "EulerN(10)");
          Is("0.5772156649015328606065120", "EulerG");
+         // working it out leaves the guard digits of the functions after it alone
+         Assert.False(MultiFD.expanded);
       }
 
       [Fact]
