@@ -310,6 +310,8 @@ namespace MyNamespace
             return null;
          }
          if(IsWord(s, "Goto")) return s.Substring(4).Trim();
+         // "% x" sets the modulus FMB, as the configuration form tells the user
+         if(s.StartsWith("%")) s = "SetFMB(" + s.Substring(1) + ")";
          Parser p = new Parser(s);
          if(!IsWord(s, "If")) { Guard(p, p.Statement); return null; }
          int th = FindWord(s, "Then");
@@ -739,7 +741,7 @@ namespace MyNamespace
          Def("BinoS", 2, 2, (a, z) => { SetToII(a[0], z); WithCopy(a[1], k => XZCalLst.BinoS(k, z)); });
          F2("BinoG", XZCalLst.BinoGN);
          Def("RInt", 2, 2, (a, z) => { SetToII(a[1], z); WithCopy(a[0], y => XZCalLst.RRIntN(y, z)); });
-         R1("SetFMB", XZCalLst.SetFMBN); F1("ModFMB", XZCalLst.ModFMBN);
+         R1("SetFMB", XZCalLst.SetFMBN); R1("ModFMB", XZCalLst.RModFMBN);
          S1("Bern", XCCalLst.BernN); S1("EulerN", XCCalLst.EulerNN);
          // matrices
          F2("Mat", XZCalLst.MatrixN);

@@ -59,6 +59,14 @@ namespace MyNamespace
       }
 
       [Fact]
+      public void PercentSetsTheModulusOfTheModuloFunctions()
+      {
+         Assert.Equal("7", Run("% 7"));
+         Assert.Equal("2", Run("ModFMB(23)"));
+         Assert.Equal("1", Run("FacMB(5)"));
+      }
+
+      [Fact]
       public void MistakesAreReportedAndLeaveNothingBehind()
       {
          Run("y = {5}");
