@@ -1046,27 +1046,19 @@ namespace MyNamespace
       }
 
       //---------------------------------------------------------------------
-      // For the real-level forms beside: Riemann's R and the Lerch forms
+      // For the real-level forms beside: the Riemann-Siegel Z function and the Lerch forms
       //---------------------------------------------------------------------
-      // R(x) = 1 + sum (ln x)^k / (k k! zeta(k+1))
-      internal static MultiC RiemannR(MultiC x)
+      // Z(t) = e^(i theta(t)) zeta(1/2 + i t), real for real t, where
+      // e^(i theta(t)) = (Gam(1/4 + i t/2) / |Gam(1/4 + i t/2)|) pi^(-i t/2)
+      internal static MultiC RiemannSiegelZ(MultiC t)
       {
-         if(x.S || IsZ(x)) return Err("Ri needs x > 0");
-         return Redo(() =>
-         {
-            MultiC l = Ln(x), t = Cx(1), sum = Cx(1);
-            double big = 0, al = AbsD(l);
-            for(int k = 1; k < 10000000 && !Stop(); k++)
-            {
-               t = t * l / k;
-               MultiC term = t / (Zeta(Cx(k + 1)) * k);
-               sum = sum + term;
-               big = Math.Max(big, L10C(term));
-               if(k > al && Small(term, sum)) break;
-            }
-            Lose(big, sum);
-            return sum;
-         });
+         MultiC it = TimesI(t);
+         MultiC g = Gam(it / 2 + Half() / 2);
+         if(MultiID.muErr) return Cx(0);
+         MultiC a = new MultiC(Calc.fMC);
+         MultiCD.Abs(g, a);
+         MultiC z = g / (MultiF)a * Exp(-it / 2 * Ln(Cx(Pi()))) * Zeta(it + Half());
+         return Cx((MultiF)z);
       }
 
       // e^(2 pi i x) with whole and half x exact

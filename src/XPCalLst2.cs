@@ -32,11 +32,11 @@ namespace MyNamespace
          XCCalLst.Put(zI, T || !(a.S || MultiFD.ZTestF(a)), () => XCCalLst.LerchForm(cx, cs, ca, T, form));
       }
 
-      // Riemann's prime counting function R(x) = sum mu(n)/n li(x^(1/n)), by Gram's series
+      // the Riemann-Siegel Z function of t
       public static void RiN(MultiF x, int zI)
       {
          MultiC c = MultiCD.ToC(x);
-         XCCalLst.Put(zI, true, () => XCCalLst.RiemannR(c));
+         XCCalLst.Put(zI, true, () => XCCalLst.RiemannSiegelZ(c));
       }
 
       //---------------------------------------------------------------------

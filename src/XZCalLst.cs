@@ -3884,7 +3884,7 @@ public static void ConjN(MultiZ x, int zI) {
   }
 
   public static void RiN(MultiZ x, int zI) {
-    // Riemann R Function
+    // Riemann-Siegel Z Function
     if(x.Rs==0) {
       XPCalLst.RiN(x, zI);
       return;
@@ -4042,7 +4042,7 @@ public static void ConjN(MultiZ x, int zI) {
   }
 
   public static void ZetaHN(MultiZ s, MultiZ a, int zI) {
-    // Hurwitz zeta function
+    // Riemann zeta function
     if((s.Rs==0 && a.Rs==0) || s.Rs!=a.Rs || s.Cs!=a.Cs) {
       Lerch(MultiZD.mOne, s, a, false, zI);
       return;

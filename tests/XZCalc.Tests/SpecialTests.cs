@@ -74,6 +74,8 @@ namespace MyNamespace
          Same("Dilog(-1)", "-Pi^2/12");
          // beyond 1 the principal branch: Li2(2) = Pi^2/4 - i Pi ln 2
          Same("Imag(Dilog(2))", "-Pi*Ln(2)");
+         // the Riemann-Siegel Z function, real on the critical line
+         Is("-1.5491945461810223890852173", "Ri(10)");
       }
 
       [Fact]
@@ -83,7 +85,6 @@ namespace MyNamespace
          Is("0.2193839343955202736771637", "E1(1)");
          Same("Ei(-1)", "-E1(1)");
          Is("1.045163780117492784844588", "Li(2)");
-         Is("25.66163326692418259322679", "Ri(100)");
       }
 
       [Fact]
