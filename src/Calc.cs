@@ -326,8 +326,8 @@ namespace MyNamespace
          return next == "" ? null : RunStatement(next);
       }
 
-      // runs a command's work; a member that throws (one not filled yet, say) is reported, and
-      // the precision and the temporaries it left are put right, so the next command works
+      // runs a command's work; a member that throws is reported, and the precision and the
+      // temporaries it left are put right, so the next command works
       static void Guard(Parser p, Action work)
       {
          MultiN[] snap = (MultiN[])Common.nList.Clone();
@@ -337,7 +337,7 @@ namespace MyNamespace
          catch(Stop) { }
          catch(Exception e)
          {
-            MultiID.MuWriteErr((e is NotImplementedException ? "not written yet: " : "") + e.Message);
+            MultiID.MuWriteErr(e.Message);
             MultiFD.expanded = exSav; fMC = fMCsav; MultiID.mMax = mMaxSav;
             p.Free();
             // temporaries are named "Function-tI"; variables, constants and file slots stay
