@@ -440,8 +440,7 @@ namespace MyNamespace
          return t;
       }
 
-      // an angle of the working unit (degrees when Calc.degMode) in radians, and back
-      public static MultiF ToRadF(MultiF x) { return Calc.degMode ? x * PiF() / 180 : x; }
+      // an angle in radians in the working unit (degrees when Calc.degMode)
       public static MultiF FromRadF(MultiF x) { return Calc.degMode ? x * 180 / PiF() : x; }
 
       // x mod y = x - y floor(x / y), with the sign of y; the quotient's integer digits come extra
