@@ -508,6 +508,11 @@ namespace MyNamespace
          if(k == 3 && big) { MultiC t = TanC(x, Calc.degMode); return t is null ? null : Inv(t); }
          MultiC s, c;
          SinCosC(x, Calc.degMode, out s, out c);
+         return Six(k, s, c);
+      }
+      // from sine and cosine: 0 sin, 1 cos, 2 tan, 3 cot, 4 sec, 5 csc (so for sinh and cosh)
+      static MultiC Six(int k, MultiC s, MultiC c)
+      {
          switch(k)
          {
             case 0: return s;
@@ -568,15 +573,7 @@ namespace MyNamespace
          if(k == 3 && big) { MultiC t = TanhC(x); return t is null ? null : Inv(t); }
          MultiC s, c;
          SinhCoshC(x, out s, out c);
-         switch(k)
-         {
-            case 0: return s;
-            case 1: return c;
-            case 2: return s / c;
-            case 3: return c / s;
-            case 4: return Inv(c);
-            default: return Inv(s);
-         }
+         return Six(k, s, c);
       }
       public static void SinHN(MultiC x, int zI) { Run(zI, () => Hyp(x, 0)); }
       public static void CosHN(MultiC x, int zI) { Run(zI, () => Hyp(x, 1)); }
