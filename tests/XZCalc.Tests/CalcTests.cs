@@ -8,29 +8,16 @@ namespace MyNamespace
    /// <summary>
    /// The calculator as its window runs it: Calc.DoCommand with the output in a RichTextBox.
    /// </summary>
-   public class CalcTests
+   public class CalcTests : CommandTests
    {
       string dir = Path.Combine(Path.GetTempPath(), "xzcalc-tests");
 
       public CalcTests()
       {
-         new Global();
-         Calc.fMC = 5; MultiFD.fTn = 1; MultiFD.fRound = 50000000; MultiFD.scieN = false;
-         MultiID.baseO = 10; MultiID.baseI = 10; MultiID.muErr = false; MultiID.writeBool = true;
-         MultiID.timeIt = MultiID.diagOn = MultiID.debug = false;
-         Common.autoD = true; Common.quiet = false; Common.saveTop = false; Calc.degMode = false;
-         Calc.xZCIn = Calc.xZLOut = Calc.xZNIn = Calc.xZNOut = 0;
-         MultiID.outS = new RichTextBox();
          Directory.CreateDirectory(dir);
       }
 
-      // what the commands wrote, lines joined where a '+' continues them
-      static string Run(string text)
-      {
-         MultiID.outS.Clear();
-         Calc.DoCommand(text);
-         return MultiID.outS.Text.Replace("\r", "").Replace("+\n", "").Trim();
-      }
+      // the number of errors written
       static int Errors(string s) { return s.Split(new[] { "Error:" }, StringSplitOptions.None).Length - 1; }
 
       [Fact]

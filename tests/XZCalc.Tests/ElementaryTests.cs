@@ -9,24 +9,8 @@ namespace MyNamespace
    /// the display shows 32 significant digits; the values compared are those (python's mpmath
    /// gives the same digits).
    /// </summary>
-   public class ElementaryTests
+   public class ElementaryTests : CommandTests
    {
-      public ElementaryTests()
-      {
-         new Global();
-         Calc.fMC = 5; MultiFD.fTn = 1; MultiFD.fRound = 50000000; MultiFD.scieN = false;
-         MultiID.baseO = 10; MultiID.baseI = 10; MultiID.muErr = false; MultiID.maxDis = 60;
-         Common.autoD = true; Calc.degMode = false;
-         MultiID.outS = new RichTextBox();
-      }
-
-      static string Run(string cmd)
-      {
-         MultiID.outS.Clear();
-         Calc.DoCommand(cmd);
-         return MultiID.outS.Text.Replace("\r", "").Replace("+\n", "").Trim();
-      }
-
       [Fact]
       public void ArithmeticAndPowers()
       {

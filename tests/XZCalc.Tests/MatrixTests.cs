@@ -7,22 +7,11 @@ namespace MyNamespace
    /// <summary>
    /// Matrix, polynomial and quaternion functions through the command language.
    /// </summary>
-   public class MatrixTests
+   public class MatrixTests : CommandTests
    {
       public MatrixTests()
       {
-         new Global();
-         Calc.fMC = 5; MultiFD.fTn = 1; MultiFD.fRound = 50000000; MultiFD.scieN = false;
-         MultiID.baseO = 10; MultiID.baseI = 10; MultiID.muErr = false; MultiID.writeBool = true;
-         MultiID.diagOn = false; Common.autoD = false; Common.quiet = false; Calc.degMode = false;
-      }
-
-      // what the commands wrote, a value's continuation lines joined
-      static string Run(string cmd)
-      {
-         MultiID.outS = new RichTextBox();
-         Calc.DoCommand(cmd);
-         return MultiID.outS.Text.Replace("\r", "").Replace("+\n", "").Trim();
+         Common.autoD = false;
       }
 
       [Fact]

@@ -8,23 +8,8 @@ namespace MyNamespace
    /// The special functions through the command language. At Calc.fMC = 5 a value shows about
    /// 32 digits; the checks take the first 25 of the known values.
    /// </summary>
-   public class SpecialTests
+   public class SpecialTests : CommandTests
    {
-      public SpecialTests()
-      {
-         new Global();
-         Calc.fMC = 5; MultiFD.fTn = 1; MultiFD.fRound = 50000000; MultiFD.scieN = false;
-         MultiID.baseO = 10; MultiID.baseI = 10; MultiID.maxDis = 60; MultiID.muDpG = 0;
-         MultiID.muErr = false; Calc.degMode = false;
-      }
-
-      static string Run(string cmd)
-      {
-         MultiID.outS = new RichTextBox();
-         MultiID.muErr = false;
-         Calc.DoCommand(cmd);
-         return MultiID.outS.Text.Trim();
-      }
       static void Is(string want, string cmd) { Assert.StartsWith(want, Run(cmd)); }
       // the leading digits of two displays agree
       static void Same(string a, string b) { Assert.Equal(Run(b).Substring(0, 25), Run(a).Substring(0, 25)); }
