@@ -317,7 +317,7 @@ namespace MyNamespace
          int th = FindWord(s, "Then");
          if(th < 0) { MultiID.MuWriteErr("If needs Then"); return null; }
          string rest = s.Substring(th + 4);
-         int el = FindWord(rest, "Else");
+         int el = FindElse(rest);
          bool yes = false;
          p = new Parser(s.Substring(2, th - 2));
          Guard(p, delegate { yes = p.Condition(); });
@@ -385,6 +385,20 @@ namespace MyNamespace
             else if(!q && d == 0 && (i == 0 || !IsNameChar(s[i - 1])) && IsWord(s.Substring(i), w)) return i;
          }
          return -1;
+      }
+      // where the Else of an If stands in what follows its Then: the first Else that no inner
+      // If ... Then takes, -1 if there is none
+      static int FindElse(string s)
+      {
+         int open = 0, at = 0;
+         while(true)
+         {
+            int el = FindWord(s.Substring(at), "Else"), inner = FindWord(s.Substring(at), "If");
+            if(el < 0) return -1;
+            if(inner >= 0 && inner < el) { open++; at += inner + 2; }
+            else if(open == 0) return at + el;
+            else { open--; at += el + 4; }
+         }
       }
       // the commands of a line: ';' separates them outside quotes and matrices
       static System.Collections.Generic.List<string> Split(string s)

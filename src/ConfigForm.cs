@@ -1360,9 +1360,9 @@ namespace MyNamespace
 			{
 				tempString = openFileDialogConfig.FileName.ToString();
 
-				// FileName is a full path, so the last backslash splits folder from name.
-				// "dir\b.XZC" gives selectPath "dir" and selectFile "b.XZC".
-				int pos = tempString.LastIndexOf("\\");
+				// FileName is a full path, so the last directory separator splits folder from name.
+				// "dir\b.XZC" on Windows, "dir/b.XZC" elsewhere, gives selectPath "dir" and selectFile "b.XZC".
+				int pos = tempString.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 
 				Common.selectPath = tempString.Substring(0,pos);
 				Common.selectFile = tempString.Substring(pos+1);

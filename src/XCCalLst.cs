@@ -122,9 +122,11 @@ namespace MyNamespace
          c = C(ca * ch, -(sa * sh));
       }
 
-      // sinh from exp(x) - 1, so that it keeps its digits near 0
+      // sinh from exp(x) - 1, so that it keeps its digits near 0; sinh is odd and cosh even, so
+      // x is taken non-negative, where exp(x) does not cancel in exp(x) - 1 + 1
       public static void SinhCoshF(MultiF x, out MultiF sh, out MultiF ch)
       {
+         if(x.S) { SinhCoshF(-x, out sh, out ch); sh = -sh; return; }
          MultiF em = XPCalLst.ExpM1F(x), e = em + 1;
          sh = (em + em / e) * XPCalLst.Half();
          ch = (e + XPCalLst.Int(1) / e) * XPCalLst.Half();
@@ -946,7 +948,7 @@ namespace MyNamespace
       internal static MultiC Exp(MultiC x) { return ExpC(x); }
       internal static MultiC Ln(MultiC x) { return LnC(x) ?? Cx(0); }
       static MultiF Pi() { return XPCalLst.PiF(); }
-      static MultiF EulerG() { MultiF p = new MultiF(Calc.fMC); MultiFD.SetToF(Common.nList[XPCalLst.GetEulerGPtr()], p); return p; }
+      static MultiF EulerG() { int i = XPCalLst.GetEulerGPtr(); MultiF p = new MultiF(Calc.fMC); MultiFD.SetToF(Common.nList[i], p); return p; }
       static MultiC Ln2() { return Ln(Cx(2)); }
 
       static MultiC PowI(MultiC x, long n)

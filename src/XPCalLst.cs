@@ -152,8 +152,9 @@ namespace MyNamespace
          Common.LFind("Ln10", out i);
          if(i != 0) GetLn10Ptr();
       }
-      public static MultiF PiF() { return Copy(Common.nList[GetPiPtr()]); }
-      public static MultiF Ln10F() { return Copy(Common.nList[GetLn10Ptr()]); }
+      // the slot first: finding it may enlarge Common.nList
+      public static MultiF PiF() { int i = GetPiPtr(); return Copy(Common.nList[i]); }
+      public static MultiF Ln10F() { int i = GetLn10Ptr(); return Copy(Common.nList[i]); }
 
       static int Constant(string name, bool pi)
       {
@@ -753,7 +754,7 @@ namespace MyNamespace
          MultiFD.SqRootF(Int(5), r5);
          bool low = x <= MultiFD.fOne;
          double xd = MultiFD.ToDouble(x);
-         double t0 = low ? xd : Math.Max(2, Math.Log(xd * Math.Sqrt(5)) / Math.Log((1 + Math.Sqrt(5)) / 2));
+         double t0 = low ? xd : Math.Max(2, (MultiFD.ToDouble(LnF(x)) + Math.Log(Math.Sqrt(5))) / Math.Log((1 + Math.Sqrt(5)) / 2));
          MultiF t = new MultiF(Calc.fMC);
          t &= t0;
          for(int it = 0; it < 200; it++)

@@ -91,6 +91,9 @@ namespace MyNamespace
          Assert.Equal("b = {8}", Run("If {0} Then b = {7} Else b = {8}"));
          Assert.Equal("b = {7}", Run("If {1, 0} Then b = {7}"));
          Assert.Equal("", Run("If {0} Then b = {9}"));
+         // an Else taken by an inner If ... Then is not the outer one's
+         Assert.Equal("2", Run("a = 4; r = 0; If a > 3 Then If a > 4 Then r = 1 Else r = 2 Else r = 3; r").Split('\n')[3]);
+         Assert.Equal("3", Run("a = 9; r = 0; If a > 30 Then If a > 4 Then r = 1 Else r = 2 Else r = 3; r").Split('\n')[3]);
       }
 
       [Fact]

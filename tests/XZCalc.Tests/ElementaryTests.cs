@@ -72,6 +72,9 @@ namespace MyNamespace
          Assert.Equal("0.54930614433405484569762261846126 - 1.5707963267948966192313216916398i", Run("ATanH(2)"));
          Assert.Equal("1.0471975511965977461542144610932i", Run("ACosH(0.5)"));
          Assert.Equal("1.0373147207275480958778097647678", Run("CotH(2)"));
+         // a large negative real part loses no digits and is no division by zero
+         Assert.Equal("-1257719335459583503132890587126.1", Run("SinH(-70)"));
+         Assert.Equal("-1\n-1i", Run("TanH(-1000); Tan(-110i)"));
       }
 
       [Fact]
@@ -90,6 +93,8 @@ namespace MyNamespace
          Assert.Equal("945", Run("Fac2(9, 2)"));
          Assert.Equal("354224848179261915075", Run("Fib(100)"));
          Assert.Equal("10", Run("AFib(55)"));
+         // past the range of a double
+         Assert.Equal("1915.6610626508509432894462200771", Run("AFib(1e400)"));
          Assert.Equal("1\n0", Run("IsFib(55); IsFib(56)"));
       }
 

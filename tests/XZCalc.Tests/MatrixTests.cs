@@ -83,6 +83,9 @@ namespace MyNamespace
       public void Polynomials()
       {
          Assert.Equal("{1;2}", Run("PolRoots({1;-3;2})"));
+         // Pi is found when taking its slot enlarges the list
+         Run("v1 = 1; v2 = 2; v3 = 3; v4 = 4");
+         Assert.DoesNotContain("Error", Run("PolRoots({1;0;0;0;0;-1})"));
          Assert.Equal("{1;-3;2}", Run("PolMul({1;-1}, {1;-2})"));
          Assert.Equal("{1;-1;1}\n{4}\n{0}", Run("PolDiv({1;0;0;5}, {1;1}); PolMod({1;0;0;5}, {1;1}); PolMod({9;6;1}, {3;1})"));
          Assert.Equal("{2;-3}\n{1;-3;0}", Run("Deriv({1;-3;2}); Integ({2;-3})"));
