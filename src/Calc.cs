@@ -696,7 +696,7 @@ namespace MyNamespace
       }
 
       //---------------------------------------------------------------------
-      // The functions of FUNCTIONS.md by name. Each writes its result into the slot z; an
+      // The functions of src/XZHelp.txt by name. Each writes its result into the slot z; an
       // in-place entry (R1) gets the argument's value there first.
       //---------------------------------------------------------------------
       class Fn { public int min, max; public Action<int[], int> call; }
