@@ -393,7 +393,8 @@ namespace MyNamespace
          int open = 0, at = 0;
          while(true)
          {
-            int el = FindWord(s.Substring(at), "Else"), inner = FindWord(s.Substring(at), "If");
+            string r = s.Substring(at);
+            int el = FindWord(r, "Else"), inner = FindWord(r, "If");
             if(el < 0) return -1;
             if(inner >= 0 && inner < el) { open++; at += inner + 2; }
             else if(open == 0) return at + el;

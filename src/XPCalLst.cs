@@ -753,8 +753,7 @@ namespace MyNamespace
          MultiF lp = LnPhiF(), pi = PiF(), r5 = new MultiF(Calc.fMC);
          MultiFD.SqRootF(Int(5), r5);
          bool low = x <= MultiFD.fOne;
-         double xd = MultiFD.ToDouble(x);
-         double t0 = low ? xd : Math.Max(2, (MultiFD.ToDouble(LnF(x)) + Math.Log(Math.Sqrt(5))) / Math.Log((1 + Math.Sqrt(5)) / 2));
+         double t0 = low ? MultiFD.ToDouble(x) : Math.Max(2, MultiFD.ToDouble(LnF(x * r5) / lp));
          MultiF t = new MultiF(Calc.fMC);
          t &= t0;
          for(int it = 0; it < 200; it++)
