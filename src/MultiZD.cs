@@ -50,7 +50,7 @@ namespace MyNamespace
         }
         public static void Matrix(int nMaxI, int rs,int cs, out MultiZ z) { z = new MultiZ(nMaxI, rs,cs); }
         public static void DoneZ(ref MultiZ z) { z = new MultiZ(); }
-        public static void ClearZ(ref MultiZ z) { z = new MultiZ(z.M,z.Rs,z.Cs); }
+        public static void ClearZ(ref MultiZ z) { SetToZ(new MultiZ(z.M,z.Rs,z.Cs), z); }
         /// <summary>
         /// The object's own scalar part is negated as well as every element.
         /// </summary>

@@ -41,6 +41,12 @@ namespace MyNamespace
          MultiZ x = Z(1) / Z(3);
          x++;
          Assert.Equal("1.3333333333333333333333333333333", Text(x));
+         // an operand subtracted from itself leaves zero in the caller's result
+         MultiZ d = Z(9);
+         MultiZD.SubZ(x, x, d);
+         Assert.Equal("0", Text(d));
+         MultiZD.RSubZ(x, x);
+         Assert.Equal("0", Text(x));
       }
 
       [Fact]
