@@ -91,6 +91,7 @@ namespace MyNamespace
          Assert.Equal("{2;-3}\n{1;-3;0}", Run("Deriv({1;-3;2}); Integ({2;-3})"));
          Assert.Equal("{4;0;-3;0}\n{2.5;0;-1.5;0}\n{1;-1;1}", Run("Cheby(3); Legen(3); Cyclo(6)"));
          Assert.Equal("{1;-7;16;-12}", Run("PolMul(PolMul({1;-2}, {1;-2}), {1;-3})"));
+         Assert.Equal("{2,2}", Run("QuadRoot({1,1}, {-3,0}, {2,-4})"));
          Assert.Equal("Error: Division by zero", Run("PolDiv({1;2}, {0})"));
          Assert.Equal("Error: This is not a column vector", Run("PolMul({1,2}, {1;2})"));
       }
