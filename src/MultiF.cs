@@ -31,8 +31,8 @@ namespace MyNamespace
       public static MultiF operator *(int left, MultiF right) { MultiF t = new MultiF(Calc.fMC); MultiFD.Mul1F(right, left, t); return t; }
       public static MultiF operator /(MultiF left, MultiF right) { MultiF t = new MultiF(Calc.fMC); MultiFD.DivF(left, right, t); return t; }
       public static MultiF operator /(MultiF left, int right) { MultiF t = new MultiF(Calc.fMC); MultiFD.Div1F(left, right, t); return t; }
-      public static MultiF operator ++(MultiF x) { MultiFD.RAddF(MultiFD.fOne, x); return x; }
-      public static MultiF operator --(MultiF x) { MultiFD.RAddF(MultiFD.fMOne, x); return x; }
+      public static MultiF operator ++(MultiF x) { return x + 1; }
+      public static MultiF operator --(MultiF x) { return x - 1; }
 
       // Comparisons are by value; CompFF(y, x) is the sign of x - y.
       public static bool operator ==(MultiF x, MultiF y) { return MultiFD.CompFF(y, x) == 0; }

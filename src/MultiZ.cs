@@ -502,15 +502,15 @@ namespace MyNamespace
          if(x.Rs != 0)
          {
             MultiZD.ErrNotScalar();
-            // For a matrix the shared MultiZD.mZero is returned. C# stores the result of ++ back
-            // into the operand variable, so that variable then refers to the shared object.
-            return MultiZD.mZero;
+            // For a matrix a new scalar zero is returned. C# stores the result of ++ back into the
+            // operand variable, so that variable must not refer to the shared MultiZD.mZero.
+            return new MultiZ(1);
          }
-         // The operand object itself is incremented and returned. With postfix x++ the saved old
-         // reference is the same object, so the old and new values both read as the incremented
-         // number.
-         MultiFD.RAddF(  MultiFD.fOne, x );
-         return x;
+         // A copy is incremented and returned, and the operand object stays as it was, so with
+         // postfix x++ the saved old value still reads as the number before the increment.
+         MultiZ z = new MultiZ( Calc.fMC ) & x;
+         MultiFD.RAddF(  MultiFD.fOne, z );
+         return z;
       }
 
       //---------------------------------------------------------------------
@@ -522,11 +522,12 @@ namespace MyNamespace
          if(x.Rs != 0)
          {
             MultiZD.ErrNotScalar();
-            return MultiZD.mZero;
+            return new MultiZ(1);
          }
-         // Same in-place rule as ++, adding minus one.
-         MultiFD.RAddF(  MultiFD.fMOne, x );
-         return x;
+         // Same rule as ++, adding minus one to a copy.
+         MultiZ z = new MultiZ( Calc.fMC ) & x;
+         MultiFD.RAddF(  MultiFD.fMOne, z );
+         return z;
       }
 
       //---------------------------------------------------------------------
