@@ -1293,8 +1293,13 @@ namespace MyNamespace
 		{
 			//Restores config from xzInfo.txt
 			Common.DoubleSpace();
+			// Returns at once while another operation holds Common.running, as Save does.
 			// Common.running stays true while the config is read, so the TextChanged checks that
 			// test it do nothing until it is cleared.
+			if(Common.running)
+			{
+				return;
+			}
 			Common.running=true;
 			buttonRestoreConfig.Enabled=false;
 			buttonSaveConfig.Enabled=false;
