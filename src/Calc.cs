@@ -34,7 +34,7 @@ namespace MyNamespace
       }
       public static void SetToN(MultiC x, int zI) { MultiN z = Common.nList[zI]; Scalar(z); MultiCD.SetToC(x, z); }
       public static void SetToN(MultiF x, int zI) { MultiN z = Common.nList[zI]; Scalar(z); MultiFD.SetToF(x, z); MultiFD.ClearF(z.I); }
-      public static void SetToII(int xI, int zI) { SetToN((MultiZ)Common.nList[xI], zI); }
+      public static void SetToII(int xI, int zI) { SetToN(Common.nList[xI], zI); }
       public static void ClearN(int zI) { MultiN z = Common.nList[zI]; Scalar(z); MultiFD.ClearF(z); MultiFD.ClearF(z.I); }
       static void Scalar(MultiZ z) { if(z.Rs != 0) { z.E = new MultiC[0, 0]; z.Rs = z.Cs = 0; } }
 

@@ -1145,9 +1145,9 @@ namespace MyNamespace
 			//the number to nearest number to be displayed.
 			if(MultiFD.fRound==0)
 			{
-				// Any nonzero fRound means rounding is on. Half of MultiID.baseM is stored, cast
-				// to int, and DisplayFRound only tests against 0.
-				MultiFD.fRound = (int) (MultiID.baseM/2);
+				// Any nonzero fRound means rounding is on. Half of MultiID.baseM is stored, and
+				// DisplayFRound only tests against 0.
+				MultiFD.fRound = MultiID.baseM/2;
 			}
 			else
 			{

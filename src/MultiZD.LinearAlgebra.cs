@@ -30,7 +30,7 @@ namespace MyNamespace
          if(x.Rs == 0 || y.Rs == 0)
          {
             MultiZ m = x.Rs == 0 ? y : x;
-            MultiC s = x.Rs == 0 ? (MultiC)x : (MultiC)y;
+            MultiC s = x.Rs == 0 ? x : y;
             MultiC sc = new MultiC(Calc.fMC);
             sc &= s;
             Shape(z, m.Rs, m.Cs);

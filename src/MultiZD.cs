@@ -255,7 +255,7 @@ namespace MyNamespace
         /// </summary>
         public static void WriteZ(RichTextBox outB, StreamWriter outF, MultiZ x, ref int tot, int width)
         {//writes matrix
-          if (x.Rs == 0) { MultiCD.WriteC(outB, outF, (MultiC)x, ref tot, width); return; }
+          if (x.Rs == 0) { MultiCD.WriteC(outB, outF, x, ref tot, width); return; }
           bool bTemp;//save since setting to false
           bTemp = MultiID.writeBool;
           MultiID.writeBool = false;
@@ -580,8 +580,8 @@ namespace MyNamespace
           // minus that value (or pi minus it in radian mode). Example: w = -0.5 and t ≈ 0.866 give
           // a half angle of 180 - 60 = 120, so the angle is 240.
           if (x.E[3, 0].S) {//bolt added for sign 2004431 was 2004430
-            if (Calc.degMode) { XPCalLst.AddN(180*MultiFD.fOne, -(MultiZ)Common.nList[Nw], Nw); }
-            else { int hPtr = XPCalLst.GetPiPtr(); XPCalLst.AddN(Common.nList[hPtr], -(MultiZ)Common.nList[Nw], Nw); }
+            if (Calc.degMode) { XPCalLst.AddN(180*MultiFD.fOne, -Common.nList[Nw], Nw); }
+            else { int hPtr = XPCalLst.GetPiPtr(); XPCalLst.AddN(Common.nList[hPtr], -Common.nList[Nw], Nw); }
           }
           // A zero vector part has no defined axis. The axis is set to zero instead of dividing by
           // zero.

@@ -469,25 +469,25 @@ namespace MyNamespace
          {
             textBoxMaxDigits.Font = new System.Drawing.Font(
                "Microsoft Sans Serif", 8.25F,
-               ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))));
+               System.Drawing.FontStyle.Bold);
          }
          else
          {
             textBoxMaxDigits.Font = new System.Drawing.Font(
                "Microsoft Sans Serif", 8.25F,
-               ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Regular))));
+               System.Drawing.FontStyle.Regular);
          }
          if (bMaxCommands)
          {
             textBoxMaxCommands.Font = new System.Drawing.Font(
                "Microsoft Sans Serif", 8.25F,
-               ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))));
+               System.Drawing.FontStyle.Bold);
          }
          else
          {
             textBoxMaxCommands.Font = new System.Drawing.Font(
                "Microsoft Sans Serif", 8.25F,
-               ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Regular))));
+               System.Drawing.FontStyle.Regular);
          }
          // Run is enabled only while both boxes hold an in-range integer.
          buttonRun.Enabled = (bMaxDigits && bMaxCommands);

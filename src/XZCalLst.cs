@@ -802,8 +802,8 @@ public partial class XZCalLst {
       Common.InitNAdd(1, "CompN-tI", out xTemp);
       CompCCN(x, y, op, op2, xTemp);
       Calc.SetToNM(
-          (MultiZ)Common.nList[xTemp],
-          (MultiZ)Common.nList[zI]);
+          Common.nList[xTemp],
+          Common.nList[zI]);
       Common.LDelete(xTemp);
       return;
     }
@@ -964,7 +964,7 @@ public partial class XZCalLst {
         Common.nList[zI].Rs,
         Common.nList[zI].Cs);
     // The matrix is copied into a buffer at expanded size because RSqZ works in place.
-    zTempZ &= (MultiZ)Common.nList[zI];
+    zTempZ &= Common.nList[zI];
     MultiZD.RSqZ(zTempZ);
     Calc.SetToN(zTempZ, zI);
     MultiFD.expanded = exSav;
@@ -2648,7 +2648,7 @@ public partial class XZCalLst {
       if(mm == MultiFD.fOne) {
         XCCalLst.MulN((MultiC)Common.nList[tI], ji, eI);
         XCCalLst.RExpN(eI);
-        Calc.SetToNM(-(MultiZ)Common.nList[eI], kk.E[1,0]);
+        Calc.SetToNM(-Common.nList[eI], kk.E[1,0]);
         PolMul(kk, pp, pp);
       }
     }
@@ -2656,7 +2656,7 @@ public partial class XZCalLst {
     Calc.SetToN(pp, tI);
     // Rounding at the end gives integer coefficients after the floating products.
     RRoundN(tI);
-    Calc.SetToNM((MultiZ)Common.nList[tI], z);
+    Calc.SetToNM(Common.nList[tI], z);
     Common.LDelete(tI);
     // A break on muErr or muAbort still reaches this restore, but the early return for n below 1
     // happens before fMC is changed.
@@ -2936,7 +2936,7 @@ public partial class XZCalLst {
     ConcatN(x, y, zTempI);
     MultiZ zdummy = new MultiZ();
     // Passing y.Cs keeps pivots inside the x block, so the trailing columns receive the solution.
-    RREF((MultiZ)Common.nList[zTempI], y.Cs, zdummy);
+    RREF(Common.nList[zTempI], y.Cs, zdummy);
     // The singular message is only written; the method still goes on and returns the trailing
     // block.
     if((x.Rs != x.Cs) ||
@@ -2951,7 +2951,7 @@ public partial class XZCalLst {
           Common.nList[zTempI].E[i, j]);
       }
     }
-    Calc.SetToNM((MultiZ)Common.nList[zTempI], z);
+    Calc.SetToNM(Common.nList[zTempI], z);
     Common.LDelete(zTempI);
   }
   public static void RREFaN(MultiZ x, MultiZ y, int zI) {
@@ -5576,7 +5576,7 @@ public static void RToDegN(int zI) {
         g &= mM1 / gp;
       }
       else {
-        XPCalLst.LnN((MultiF)MultiFD.fOne + d, zMaxI);
+        XPCalLst.LnN(MultiFD.fOne + d, zMaxI);
         g &= (MultiC)Common.nList[zMaxI] + MultiCD.ci * iter;
         XCCalLst.ExpN(g, zMaxI);
         g &= (MultiC)Common.nList[zMaxI];
@@ -6249,7 +6249,7 @@ public static void RToDegN(int zI) {
     Common.InitNAdd(1, "EigenVe-hI", out hI);
     MatrixN(rs, 1, hI);
     Calc.RRanMN(hI);
-    Calc.SetToNM((MultiZ)Common.nList[hI], y);
+    Calc.SetToNM(Common.nList[hI], y);
     Common.LDelete(hI);
     
     for(k=0; k<rs; k++) {
