@@ -372,16 +372,16 @@ namespace MyNamespace
         public static void LopZ(MultiZ x, MultiZ z)
         {//uses Lop including *10 if necessary for >~9 digits
           if (x.Rs == 0) { MultiCD.LopC(x, z); return; }//vector with Lop..D special call
-          long maxLop = long.MaxValue;
+          long minC = long.MaxValue;
           for (int i = 0; i < x.Rs; i++) {
             for (int j = 0; j < x.Cs; j++) {
               // Zero parts are skipped so their C does not set the minimum.
-              if (x.E[i, j].C < maxLop && (MultiF)x.E[i, j] != MultiFD.fZero) {
-                maxLop = x.E[i, j].C;
+              if (x.E[i, j].C < minC && (MultiF)x.E[i, j] != MultiFD.fZero) {
+                minC = x.E[i, j].C;
               }
 
-              if (x.E[i, j].I.C < maxLop && x.E[i, j].I != MultiFD.fZero) {
-                maxLop = x.E[i, j].I.C;
+              if (x.E[i, j].I.C < minC && x.E[i, j].I != MultiFD.fZero) {
+                minC = x.E[i, j].I.C;
               }
             }
           }
@@ -389,9 +389,9 @@ namespace MyNamespace
 
           for (int i = 0; i < x.Rs; i++) {
             for (int j = 0; j < x.Cs; j++) {
-              if (x.E[i, j].C == maxLop) { MultiFD.LopF(x.E[i, j], z.E[i, j]); }
+              if (x.E[i, j].C == minC) { MultiFD.LopF(x.E[i, j], z.E[i, j]); }
               else { MultiFD.SetToF(x.E[i, j], z.E[i, j]); }
-              if (x.E[i, j].I.C == maxLop) { MultiFD.LopF(x.E[i, j].I, z.E[i, j].I); }
+              if (x.E[i, j].I.C == minC) { MultiFD.LopF(x.E[i, j].I, z.E[i, j].I); }
               else { MultiFD.SetToF(x.E[i, j].I, z.E[i, j].I); }
             }
           }

@@ -432,9 +432,9 @@ namespace MyNamespace
       }
 
       // asin and acos of -1 <= x <= 1, from the angle of (sqrt(1 - x^2), x)
-      public static MultiF ASinF(MultiF x) { return ATan2F(x, Cofactor(x)); }
-      public static MultiF ACosF(MultiF x) { return ATan2F(Cofactor(x), x); }
-      static MultiF Cofactor(MultiF x)
+      public static MultiF ASinF(MultiF x) { return ATan2F(x, SqRtOneMinusSq(x)); }
+      public static MultiF ACosF(MultiF x) { return ATan2F(SqRtOneMinusSq(x), x); }
+      static MultiF SqRtOneMinusSq(MultiF x)
       {
          MultiF t = new MultiF(Calc.fMC);
          MultiFD.SqRootF((1 - x) * (1 + x), t);

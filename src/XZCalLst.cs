@@ -2151,9 +2151,9 @@ public partial class XZCalLst {
 
   public static void SortC(MultiZ x) {
     // sort columns of x
-    MultiZ leftM = new MultiZ(2);
-    MultiFD.SetTo1F(x.Rs, leftM);
-    SortCS(x, MultiZD.mOne, leftM);
+    MultiZ rightM = new MultiZ(2);
+    MultiFD.SetTo1F(x.Rs, rightM);
+    SortCS(x, MultiZD.mOne, rightM);
   }
 
 
@@ -2196,9 +2196,9 @@ public partial class XZCalLst {
 
 
   public static void SortR(MultiZ x) { // sort rows (numbers on Stack)
-    MultiZ leftM = new MultiZ(2);
-    MultiFD.SetTo1F(x.Cs, leftM);
-    SortRS(x, MultiZD.mOne, leftM);
+    MultiZ rightM = new MultiZ(2);
+    MultiFD.SetTo1F(x.Cs, rightM);
+    SortRS(x, MultiZD.mOne, rightM);
   }
 
 
@@ -2537,15 +2537,15 @@ public partial class XZCalLst {
     MultiFD.expanded = exSav;
     Calc.fMC = fMCsav;
     MultiID.mMax = mMaxSav;
-    int zTempI, zTemp2I, zTemp3I;
+    int matUI, matWI, matVI;
     // The decomposition is also stored in the named MatU, MatW and MatV, and zI gets the singular
     // values.
-    Common.LFindAdd("MatU", out zTempI);
-    Common.LFindAdd("MatW", out zTemp2I);
-    Common.LFindAdd("MatV", out zTemp3I);
-    Calc.SetToN(xZ, zTempI);
-    Calc.SetToN(wZ, zTemp2I);
-    Calc.SetToN(vZ, zTemp3I);
+    Common.LFindAdd("MatU", out matUI);
+    Common.LFindAdd("MatW", out matWI);
+    Common.LFindAdd("MatV", out matVI);
+    Calc.SetToN(xZ, matUI);
+    Calc.SetToN(wZ, matWI);
+    Calc.SetToN(vZ, matVI);
     Calc.SetToN(wZ, zI);
   }
 
@@ -2572,13 +2572,13 @@ public partial class XZCalLst {
     MultiFD.expanded = exSav;
     Calc.fMC = fMCsav;
     MultiID.mMax = mMaxSav;
-    int zTempI, zTemp2I, zTemp3I;
-    Common.LFindAdd("MatU", out zTempI);
-    Common.LFindAdd("MatW", out zTemp2I);
-    Common.LFindAdd("MatV", out zTemp3I);
-    Calc.SetToN(xZ, zTempI);
-    Calc.SetToN(wZ, zTemp2I);
-    Calc.SetToN(vZ, zTemp3I);
+    int matUI, matWI, matVI;
+    Common.LFindAdd("MatU", out matUI);
+    Common.LFindAdd("MatW", out matWI);
+    Common.LFindAdd("MatV", out matVI);
+    Calc.SetToN(xZ, matUI);
+    Calc.SetToN(wZ, matWI);
+    Calc.SetToN(vZ, matVI);
     Calc.SetToN(wZ, zI);
   }
 
@@ -2674,12 +2674,12 @@ public partial class XZCalLst {
   }
 
   public static MultiF FacF(MultiF x) {
-    int fMBI;
-    Common.InitNAdd(1, "FacF-zI", out fMBI);
-    XPCalLst.FacSN(x, fMBI, false, 0);
+    int zTempI;
+    Common.InitNAdd(1, "FacF-zI", out zTempI);
+    XPCalLst.FacSN(x, zTempI, false, 0);
     MultiF fTemp = new MultiF(Calc.fMC);
-    XPCalLst.SetToNM((MultiF)Common.nList[fMBI], fTemp);
-    Common.LDelete(fMBI);
+    XPCalLst.SetToNM((MultiF)Common.nList[zTempI], fTemp);
+    Common.LDelete(zTempI);
     return(fTemp);
   }
 
@@ -2934,20 +2934,20 @@ public partial class XZCalLst {
     int zTempI;
     Common.InitNAdd(1, "RREFa-tI", out zTempI);
     ConcatN(x, y, zTempI);
-    MultiZ zdummy = new MultiZ();
+    MultiZ reducedZ = new MultiZ();
     // Passing y.Cs keeps pivots inside the x block, so the trailing columns receive the solution.
-    RREF(Common.nList[zTempI], y.Cs, zdummy);
+    RREF(Common.nList[zTempI], y.Cs, reducedZ);
     // The singular message is only written; the method still goes on and returns the trailing
     // block.
     if((x.Rs != x.Cs) ||
-       (zdummy.E[x.Rs-1, x.Cs-1] == MultiCD.cZero)) {
+       (reducedZ.E[x.Rs-1, x.Cs-1] == MultiCD.cZero)) {
       MultiID.WriteDLn("Matrix is singular");
     }
-    // zTempI is reused: the joined matrix is no longer needed once zdummy holds the reduced copy.
+    // zTempI is reused: the joined matrix is no longer needed once reducedZ holds the reduced copy.
     MatrixN(y.Rs, y.Cs, zTempI);
     for(int i=0; i<y.Rs; i++) {
       for(int j=0; j<y.Cs; j++) {
-        Calc.SetToNM(zdummy.E[i, j+x.Cs],
+        Calc.SetToNM(reducedZ.E[i, j+x.Cs],
           Common.nList[zTempI].E[i, j]);
       }
     }
@@ -2963,9 +2963,9 @@ public partial class XZCalLst {
       MultiZD.ErrIncompatible();
       return;
     }
-    MultiZ zdummy = new MultiZ();
-    RREFa(x, y, zdummy);
-    Calc.SetToN(zdummy, zI);
+    MultiZ zTempZ = new MultiZ();
+    RREFa(x, y, zTempZ);
+    Calc.SetToN(zTempZ, zI);
   }
 
 
@@ -6136,12 +6136,12 @@ public static void RToDegN(int zI) {
     else {
       int n=rs;
       MultiZ ll = new MultiZ(Calc.fMC, n, n);
-      int[] aij = new int[n];
+      int[] indx = new int[n];
       ll &= x;
       bool singular;
       // result is passed as LUdecomp's d, and the diagonal product is then multiplied onto it. A
       // singular matrix gives 0.
-      MultiZD.LUdecomp(ll, aij, result, out singular);
+      MultiZD.LUdecomp(ll, indx, result, out singular);
       if(singular) {
         result &= MultiCD.cZero;
       }
@@ -6237,9 +6237,9 @@ public static void RToDegN(int zI) {
     MultiZ zp = new MultiZ(1, 1, 1);
     MultiZ zz = new MultiZ(1, 1, 1);
     MultiZ y = new MultiZ(1, rs, 1);
-    MultiZ svdv = new MultiZ(1, rs, rs);
-    MultiZ svde = new MultiZ(1, rs, rs);
-    MultiZ svdj = new MultiZ(1, rs, rs);
+    MultiZ vecZ = new MultiZ(1, rs, rs);
+    MultiZ evalZ = new MultiZ(1, rs, rs);
+    MultiZ krylovZ = new MultiZ(1, rs, rs);
     MultiC wGain = new MultiC();
     
     CharPoly(x, zp);
@@ -6257,7 +6257,7 @@ public static void RToDegN(int zI) {
         Calc.SetToNM(x*y, y);
       }
       for(kk=0; kk<rs; kk++) {
-        Calc.SetToNM(y.E[kk, 0], svdj.E[kk, k]);
+        Calc.SetToNM(y.E[kk, 0], krylovZ.E[kk, k]);
       }
     }
     // zp loses one trailing coefficient before each row. Row kk therefore holds the polynomial
@@ -6266,61 +6266,61 @@ public static void RToDegN(int zI) {
     for(kk=0; kk<rs; kk++) {
       zp.Rs--;
       for(k=0; k<rs; k++) {
-        PolEval(zp, zz.E[k, 0], svde.E[kk, k]);
+        PolEval(zp, zz.E[k, 0], evalZ.E[kk, k]);
       }
     }
     
-    // Column k of svdv is the Krylov combination belonging to eigenvalue k.
-    Calc.SetToNM(svdj * svde, svdv);
+    // Column k of vecZ is the Krylov combination belonging to eigenvalue k.
+    Calc.SetToNM(krylovZ * evalZ, vecZ);
     // Each column is scaled so its last nonzero entry is 1. An all-zero column keeps wGain at 1
     // and is removed further down.
     for(k=0; k<rs; k++) {
       Calc.SetToNM(MultiCD.cOne, wGain);
       for(kk=rs-1; kk>=0; kk--) {
-        if(svdv.E[kk, k] != MultiCD.cZero) {
-          Calc.SetToNM(svdv.E[kk, k], wGain);
+        if(vecZ.E[kk, k] != MultiCD.cZero) {
+          Calc.SetToNM(vecZ.E[kk, k], wGain);
           break;
         }
       }
       for(kk=0; kk<rs; kk++) {
-        Calc.SetToNM(svdv.E[kk, k] / wGain, svdv.E[kk, k]);
+        Calc.SetToNM(vecZ.E[kk, k] / wGain, vecZ.E[kk, k]);
       }
     }
     MultiFD.expanded = exSav;
     Calc.fMC = fMCsav;
     MultiID.mMax = mMaxSav;
-    Calc.NormNM(svdv);
+    Calc.NormNM(vecZ);
 
     for(k= rs - 2; k>=0; k--) {
       int flag = 0;
       for(kk=0; kk<rs ; kk++) {
-        if(svdv.E[kk, k] != svdv.E[kk, k + 1]) {
+        if(vecZ.E[kk, k] != vecZ.E[kk, k + 1]) {
           break;
         }
         flag++;
       }
       if(flag == rs) { // identical columns, so delete one
-        Del(svdv, k, svdv);
+        Del(vecZ, k, vecZ);
       }
     }
     
     bool found = false;
     // delete any columns of zero
-    for(k=svdv.Cs-1; k>=0; k--) {
+    for(k=vecZ.Cs-1; k>=0; k--) {
       int flag = 0;
       for(kk=0; kk<rs ; kk++) {
-        if(svdv.E[kk, k] != MultiCD.cZero) {
+        if(vecZ.E[kk, k] != MultiCD.cZero) {
           break;
         }
         flag++;
       }
       if(flag == rs) { // column of zeros, so delete it
-        Del(svdv, k, svdv);
+        Del(vecZ, k, vecZ);
         found = true;
       }
     }
 
-    Calc.SetToNM(svdv, z);
+    Calc.SetToNM(vecZ, z);
     
     if(found) {MultiID.WriteLn("Not all eigenvectors found");}
   }
