@@ -1273,8 +1273,7 @@ namespace MyNamespace
 			}
 			// No range check is made here, and negatives pass. The box is rewritten from
 			// Common.pri afterwards, so it shows the value Common kept.
-			int temp = Convert.ToInt32(textBoxPri.Text);
-			Common.SetPriority(temp);
+			Common.SetPriority(Convert.ToInt32(textBoxPri.Text));
 			textBoxPri.Text = Common.pri.ToString();
 			DisplayPri();
 			textBoxPri.Focus();

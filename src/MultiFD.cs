@@ -445,8 +445,7 @@ namespace MyNamespace
 
       static int DigitOf(char ch)
       {
-         int v = MultiID.digits.IndexOf(char.ToUpperInvariant(ch));
-         return v;
+         return MultiID.digits.IndexOf(char.ToUpperInvariant(ch));
       }
       static void Parse(string s, int b, out int k, MultiF z, int p)
       {

@@ -258,8 +258,7 @@ namespace MyNamespace
             double w = Math.Sqrt(MultiFD.ToDouble(Abs2(y))) * (Math.Abs(Math.Log(Math.Sqrt(MultiFD.ToDouble(Abs2(x))))) + 4);
             if(double.IsInfinity(w) || double.IsNaN(w)) w = 1e15;
             XPCalLst.More(1 + (int)(Math.Log10(Math.Max(1, w)) / 8));
-            MultiC l = LnC(x);
-            r = ExpC(y * l);
+            r = ExpC(y * LnC(x));
          }
          Calc.fMC = mc; MultiID.mMax = mm;
          Calc.NormNM(r);
@@ -339,8 +338,7 @@ namespace MyNamespace
             if(MultiCD.ZTestC(z)) return C(0);
             if(!Real(z))
             {
-               MultiC l = LnC(z);
-               return ExpC(l / 3);
+               return ExpC(LnC(z) / 3);
             }
             MultiF a = XPCalLst.Abs(z);
             MultiF y = XPCalLst.ExpF(XPCalLst.LnF(a) / 3);

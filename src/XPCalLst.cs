@@ -536,8 +536,7 @@ namespace MyNamespace
          if(a > b) { a = CeilF(Common.nList[zI]); b = FloorF(Common.nList[yI]); }
          if(a > b) { MultiID.MuWriteErr("RInt: no integer lies in the range"); return; }
          BigInteger lo = ToBigInt(a), span = ToBigInt(b) - lo + 1;
-         byte[] bytes = span.ToByteArray();
-         byte[] rb = new byte[bytes.Length + 8];
+         byte[] rb = new byte[span.ToByteArray().Length + 8];
          rng.NextBytes(rb);
          rb[rb.Length - 1] = 0;
          BigInteger r = new BigInteger(rb) % span;
@@ -683,8 +682,7 @@ namespace MyNamespace
          if(!MFlag && n > 20000) { FacSN(x, zI, false, fMBI); return; }
          bool ex; int mc, mm;
          Enter(out ex, out mc, out mm);
-         MultiF r = FromBig(MFlag ? ProdMod(n, 1, m) : Prod(n, 1, 1));
-         Put(r, zI, ex, mc, mm);
+         Put(FromBig(MFlag ? ProdMod(n, 1, m) : Prod(n, 1, 1)), zI, ex, mc, mm);
       }
 
       public static void FacSN(MultiF x, int zI, bool MFlag, int fMBI)

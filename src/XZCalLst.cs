@@ -5625,9 +5625,8 @@ public static void RToDegN(int zI) {
     PolNorm(zTempZ);  // 0.0 part of polynomial can bungle Laguer
     int m = zTempZ.Rs;
     int m1 = m-1;
-    int n = m;
     int j, k, n2;
-    MultiZ ad = new MultiZ(Calc.fMC, n, 1);
+    MultiZ ad = new MultiZ(Calc.fMC, m, 1);
     MultiZ rr = new MultiZ(Calc.fMC, m1, 1);
     MultiC x = new MultiC(Calc.fMC);
     MultiC temp1 = new MultiC(Calc.fMC);
