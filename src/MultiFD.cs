@@ -92,9 +92,9 @@ namespace MyNamespace
       public static void SetToExF(long ext, MultiF z)
       {
          ulong u = ext < 0 ? (ulong)(-(ext + 1)) + 1 : (ulong)ext;
-         int[] d = new int[3];
-         for(int i = 0; i < 3; i++) { d[i] = (int)(u % B); u /= B; }
-         Store(d, 3, 0, ext < 0, z, 3);
+         int[] d = new int[MultiID.sdInLong];
+         for(int i = 0; i < MultiID.sdInLong; i++) { d[i] = (int)(u % B); u /= B; }
+         Store(d, MultiID.sdInLong, 0, ext < 0, z, MultiID.sdInLong);
       }
       public static void SetToDbF(double db, MultiF z)
       {
@@ -124,7 +124,7 @@ namespace MyNamespace
       { // the integer part as an int
          n = 0;
          int t = Top(x);
-         if(t + x.C > 2) { MultiID.MuWriteErr("Number is too large for an integer"); return; }
+         if(t + x.C > MultiID.sdInInt) { MultiID.MuWriteErr("Number is too large for an integer"); return; }
          long v = 0;
          for(int i = t - 1; i >= 0; i--) if(i + x.C >= 0) v = v * B + x.V[i];
          for(long c = x.C; c > 0; c--) v *= B;

@@ -310,7 +310,7 @@ namespace MyNamespace
         /// <summary>
         /// The int divisor is turned into a real scalar so the general division path can be used.
         /// </summary>
-        public static void RDiv1Z(int d1, MultiZ z) { MultiF f = new MultiF(2); MultiFD.SetTo1F(d1, f); RDivMF(f, z); }
+        public static void RDiv1Z(int d1, MultiZ z) { MultiF f = new MultiF(MultiID.sdInInt); MultiFD.SetTo1F(d1, f); RDivMF(f, z); }
 
         public static void Div1Z(MultiZ u, int d1, MultiZ z) { SetToZ(u, z); RDiv1Z(d1, z); }//z=u/d1
         /// <summary>

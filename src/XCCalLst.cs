@@ -240,7 +240,7 @@ namespace MyNamespace
          if(Real(y) && XPCalLst.IsIntF(y) && XPCalLst.Mag(y) <= 2)
          {
             long n = (long)XPCalLst.ToBigInt(y), k = Math.Abs(n);
-            XPCalLst.More(1 + (int)(Math.Log10(k) / 8));
+            XPCalLst.More(1 + (int)(Math.Log10(k) / MultiID.muDMax));
             MultiC b = C(Re(x), x.I);
             r = C(1);
             while(k > 0)
@@ -257,7 +257,7 @@ namespace MyNamespace
             // exp turns the absolute error of y ln x into a relative one
             double w = Math.Sqrt(MultiFD.ToDouble(Abs2(y))) * (Math.Abs(Math.Log(Math.Sqrt(MultiFD.ToDouble(Abs2(x))))) + 4);
             if(double.IsInfinity(w) || double.IsNaN(w)) w = 1e15;
-            XPCalLst.More(1 + (int)(Math.Log10(Math.Max(1, w)) / 8));
+            XPCalLst.More(1 + (int)(Math.Log10(Math.Max(1, w)) / MultiID.muDMax));
             r = ExpC(y * LnC(x));
          }
          Calc.fMC = mc; MultiID.mMax = mm;

@@ -64,7 +64,7 @@ namespace MyNamespace
       //---------------------------------------------------------------------
       // Small helpers on MultiF
       //---------------------------------------------------------------------
-      public static MultiF Int(long i) { MultiF f = new MultiF(3); MultiFD.SetToExF(i, f); return f; }
+      public static MultiF Int(long i) { MultiF f = new MultiF(MultiID.sdInLong); MultiFD.SetToExF(i, f); return f; }
       public static MultiF Copy(MultiF x) { MultiF f = new MultiF(x.N); MultiFD.SetToF(x, f); return f; }
       public static MultiF Half() { MultiF h = new MultiF(1); h.V[0] = MultiID.baseM / 2; h.N = 1; h.C = -1; return h; }
       public static bool Zero(MultiF x) { return MultiFD.ZTestF(x); }
@@ -470,7 +470,7 @@ namespace MyNamespace
          if(IsIntF(p) && Mag(p) <= 2)
          {
             long n = (long)ToBigInt(p), k = Math.Abs(n);
-            More(1 + (int)(Math.Log10(k) / 8));
+            More(1 + (int)(Math.Log10(k) / MultiID.muDMax));
             MultiF b = Copy(x);
             r = Int(1);
             while(k > 0)
@@ -491,7 +491,7 @@ namespace MyNamespace
             // exp multiplies the absolute error of p ln x into a relative one
             double w = Math.Abs(MultiFD.ToDouble(p) * Math.Log(Math.Max(1e-300, Math.Abs(MultiFD.ToDouble(x)))));
             if(double.IsInfinity(w) || double.IsNaN(w)) w = 1e15;
-            More(1 + (int)(Math.Log10(Math.Max(1, w)) / 8));
+            More(1 + (int)(Math.Log10(Math.Max(1, w)) / MultiID.muDMax));
             r = ExpF(p * LnF(x));
          }
          Calc.fMC = mc; MultiID.mMax = mm;
@@ -628,7 +628,7 @@ namespace MyNamespace
             else
             {
                int p = Calc.fMC;
-               More(1 + (int)(BigInteger.Log10(k + 1) / 8));
+               More(1 + (int)(BigInteger.Log10(k + 1) / MultiID.muDMax));
                r = Int(1);
                for(BigInteger i = 1; i <= k; i++) r = r * (x - FromBig(k - i)) / FromBig(i);
                Calc.fMC = p;
@@ -693,7 +693,7 @@ namespace MyNamespace
          bool ex; int mc, mm;
          Enter(out ex, out mc, out mm);
          // each product rounds once: log n more digits cover them
-         More(1 + (int)(BigInteger.Log10(n + 1) / 8));
+         More(1 + (int)(BigInteger.Log10(n + 1) / MultiID.muDMax));
          MultiF r = Int(1);
          for(long i = 2; i <= (long)n; i++)
          {
